@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace MoleMole
+{
+    public class RedRainViewContext : BaseContext
+    {
+        public RedRainViewContext() : base(UIType.RedRainView)
+        {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using MoleMole;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class PlayGameRedContext : BaseContext
+{
+    public PlayGameRedContext() : base(UIType.PlayGameRed)
+    {
+
+    }
+}

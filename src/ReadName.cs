@@ -1,5 +1,3 @@
-using pb.net;
-using ProtoBuf;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;

@@ -1,7 +1,5 @@
 using DG.Tweening;
-using pb.net;
 using Pblogic;
-using ProtoBuf;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;

@@ -1,7 +1,5 @@
 using DG.Tweening;
 using MoleMole;
-using pb.net;
-using ProtoBuf;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using MoleMole;
-using Oppo;
 using UnityEngine.UI;
 using DG.Tweening;
 using UnityEngine.Events;

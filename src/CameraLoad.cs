@@ -8,6 +8,12 @@ public class CameraLoad : MonoBehaviour {
     private Loading view;
     private System.IO.StreamWriter sw;
 
+    // The game starts here: the main camera opens the login screen.
+    void Start()
+    {
+        ContextManager.Instance.Push(new LoadingContext());
+    }
+
     /// <summary>
     /// Os是否為DEBUG模式
     /// </summary>

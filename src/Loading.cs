@@ -4,7 +4,6 @@ using MoleMole;
 using Pblogic;
 using System.Net.Sockets;
 using System;
-using cfg;
 
 public class Loading : BaseView
 {
@@ -198,7 +197,7 @@ public class Loading : BaseView
                         gm.Token = MyConstData.Token;
                         Client.Send(CMD.CMD_AUTH, gm, (s2c_) =>
                         {
-                            SignInWithDeviceS2C s2cg = SignInWithDeviceS2C.Parser.ParseFrom(s2c.data);
+                            SignInWithDeviceS2C s2cg = SignInWithDeviceS2C.Parser.ParseFrom(s2c_.data);
                             if (s2cg.Errcode == 0)
                             {
                                 Singleton<ContextManager>.Instance.Push(new MainViewContext());
@@ -225,8 +224,8 @@ public class Loading : BaseView
                     MyConstData.UserCoin = 100000;
                     MyConstData.LookVideoIndex=0;
                     MyConstData.Rmb = 0;
-                    // This date is unpadded, unlike the day string that Load saves.
-                    MyConstData.ServerTime= System.DateTime.Now.Year + "/" + System.DateTime.Now.Month + "/" + System.DateTime.Now.Day;
+                    // This date is padded like the day string that Load saves.
+                    MyConstData.ServerTime= System.DateTime.Now.Year + "/" + System.DateTime.Now.Month.ToString("00") + "/" + System.DateTime.Now.Day.ToString("00");
                     MyConstData.CurrentHour = System.DateTime.Now.Hour.ToString();
                     Singleton<ContextManager>.Instance.Push(new MainViewContext());
                 }
@@ -244,7 +243,7 @@ public class Loading : BaseView
                 MyConstData.UserCoin = 100000;
                 MyConstData.LookVideoIndex = 0;
                 MyConstData.Rmb = 0;
-                MyConstData.ServerTime = System.DateTime.Now.Year + "/" + System.DateTime.Now.Month + "/" + System.DateTime.Now.Day;
+                MyConstData.ServerTime = System.DateTime.Now.Year + "/" + System.DateTime.Now.Month.ToString("00") + "/" + System.DateTime.Now.Day.ToString("00");
                 MyConstData.CurrentHour = System.DateTime.Now.Hour.ToString();
                 Singleton<ContextManager>.Instance.Push(new MainViewContext());
             }));

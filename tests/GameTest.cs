@@ -52,14 +52,14 @@ public abstract class GameTest : IDisposable
     /// Builds the scene and runs its first frame; the client talks to the server stand-in when one
     /// was started, else to a closed port.
     /// </summary>
-    protected void StartGame(bool android = false)
+    protected void StartGame(bool android = false, int accountPort = 0)
     {
         if (android)
         {
             Application.platform = RuntimePlatform.Android;
         }
         Scene.Build();
-        GameObject.Find("Main Camera").GetComponent<NetClient>().service_port = Server != null ? Server.AccountPort : ClosedPort();
+        GameObject.Find("Main Camera").GetComponent<NetClient>().service_port = accountPort != 0 ? accountPort : Server != null ? Server.AccountPort : ClosedPort();
         EngineHost.RunFrames(2);
     }
 
@@ -125,6 +125,25 @@ public abstract class GameTest : IDisposable
     protected static bool Logged(string text)
     {
         return EngineHost.Log.Any(line => line.Contains(text));
+    }
+
+    /// <summary>
+    /// Reads one whole client frame from a socket, as a server does.
+    /// </summary>
+    protected static c2s ReadFrame(Socket socket)
+    {
+        byte[] header = Read(socket, 8);
+        return proto.DeserializeC2S(header.Concat(Read(socket, BitConverter.ToUInt16(header, 6))).ToArray());
+    }
+
+    static byte[] Read(Socket socket, int count)
+    {
+        byte[] bytes = new byte[count];
+        for (int read = 0; read < count;)
+        {
+            read += socket.Receive(bytes, read, count - read, SocketFlags.None);
+        }
+        return bytes;
     }
 
     static int ClosedPort()

@@ -1,8 +1,52 @@
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
+using Google.Protobuf;
+using Pblogic;
 using UnityEngine;
 using Xunit;
 
 public class LoginTests : GameTest
 {
+    [Fact]
+    public void TheLoginSignsInByDeviceAuthenticatesAndShowsTheAccount()
+    {
+        StartServer();
+        StartGame();
+        EnterMainView();
+        Xunit.Assert.False(string.IsNullOrEmpty(MyConstData.Token));
+        Xunit.Assert.Equal(Server.Accounts.Find(MyConstData.UserId).Username, TextOf("Canvas/MainView/Top/Name"));
+        Xunit.Assert.Equal(MyConstData.UserId, MyConstData.Notice);
+        Xunit.Assert.Equal(MyConstData.UserCoin.ToString(), TextOf("Canvas/MainView/Top/Coin"));
+    }
+
+    [Fact]
+    public void ARejectedAuthStaysOnTheLoginScreenAndLogsTheError()
+    {
+        StartServer();
+        // An account server that hands out a token the game server never issued.
+        TcpListener forger = new TcpListener(IPAddress.Loopback, 0);
+        forger.Start();
+        Task.Run(() =>
+        {
+            using (Socket socket = forger.AcceptSocket())
+            {
+                c2s request = ReadFrame(socket);
+                SignInWithDeviceS2C reply = new SignInWithDeviceS2C { Token = "forged", Userid = 7, Username = "x" };
+                reply.Servers.Add(new ServerInfo { Ip = "127.0.0.1", Port = (uint)Server.GamePort });
+                socket.Send(proto.SerializeS2C(request.cmd, request.seq, reply.ToByteArray()));
+                socket.Receive(new byte[1]);
+            }
+        });
+        StartGame(accountPort: ((IPEndPoint)forger.LocalEndpoint).Port);
+        Assert(EngineHost.Click("Canvas/LoadingView/LoginBtn"), "login");
+        Assert(EngineHost.RunUntil(() => Logged("错误信息")), "the auth error");
+        EngineHost.RunSeconds(4);
+        Xunit.Assert.Null(EngineHost.Find("Canvas/MainView"));
+        Xunit.Assert.True(Active("Canvas/LoadingView"));
+        forger.Stop();
+    }
+
     [Fact]
     public void WithoutServerTheLoginFallsBackToTheMainViewAfterThreeSeconds()
     {
@@ -16,5 +60,22 @@ public class LoginTests : GameTest
         EngineHost.RunFrames(2);
         Xunit.Assert.Equal("大漠孤烟", TextOf("Canvas/MainView/Top/Name"));
         Xunit.Assert.Equal(1002368, MyConstData.Notice);
+    }
+
+    [Fact]
+    public void OnAndroidTheButtonAsksWeChatAndItsCodeSignsInThroughTheServer()
+    {
+        StartServer();
+        StartGame(android: true);
+        Assert(EngineHost.Click("Canvas/LoadingView/LoginBtn"), "login");
+        Xunit.Assert.True(Logged("[android] currentActivity.wxLogin()"));
+
+        EngineHost.Send("Main Camera", "codeCallback", "");
+        EngineHost.RunSeconds(1);
+        Xunit.Assert.Equal(0, MyConstData.Seq);
+
+        EngineHost.Send("Main Camera", "codeCallback", "wx-code-1");
+        Assert(EngineHost.RunUntil(() => Active("Canvas/MainView")), "main view");
+        Xunit.Assert.Equal(Server.Accounts.Find(MyConstData.UserId).Username, MyConstData.UserName);
     }
 }

@@ -35,8 +35,7 @@ public class HouseView : BaseView
         Global.LoadResource(HouseImage,"House/"+MyConstData.Level);
         HouseImage.SetNativeSize();
         House.transform.Find("People").GetComponent<SkeletonGraphic>().AnimationState.SetAnimation(0,MyConstData.Level+"_1",true);
-        // The level table is indexed from zero, hence Level - 1 here; the click handler passes the
-        // parsed level unchanged.
+        // The level table is indexed from zero, hence Level - 1 here and in the click handler.
         Global.LoadHouseLevelXlsx(MyConstData.Level - 1,TextCount[0],TextCount[1],TextCount[2],TextCount[3],TextCount[4],TextCount[5]);
         // Maps level onto the scrollbar over 50 steps: level 1 gives 0, level 26 gives 0.5.
         ScollBall.GetComponent<Scrollbar>().value = (MyConstData.Level-1)/50f;
@@ -109,7 +108,7 @@ public class HouseView : BaseView
             Global.LoadResource(btn.transform.Find("Text").GetComponent<Image>(),"Load/选中等级底框");
     
         Content.transform.DOLocalMoveY(860,1).OnComplete(()=>{ 
-            Global.LoadHouseLevelXlsx(OnclickLevel,TextCount[0],TextCount[1],TextCount[2],TextCount[3],TextCount[4],TextCount[5]);
+            Global.LoadHouseLevelXlsx(OnclickLevel-1,TextCount[0],TextCount[1],TextCount[2],TextCount[3],TextCount[4],TextCount[5]);
         });         
     Plank.transform.GetComponent<Image>().DOColor( new Color32(255,255,255,255),1);
     

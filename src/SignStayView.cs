@@ -74,8 +74,8 @@ public class SignStayView : MonoBehaviour
     public void GetCoinRedMethod()
     {
         MyConstData.GrandGetRedNumber++;
-        // WatchVideo 5 tags this ad; the result comes back through SignStayVideoAward in Update.
-        MyConstData.WatchVideo = 5;
+        // WatchVideo 14 tags this ad; the result comes back through SignStayVideoAward in Update.
+        MyConstData.WatchVideo = 14;
         Global.Instance.ShowAd(20);
         Global.Instance.BuyEventLoad(20, "-1");
 

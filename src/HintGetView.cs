@@ -165,10 +165,10 @@ public class HintGetView : MonoBehaviour
                 Enabletimer = 0;
             }
         }
-        // This branch runs every frame while MainVideoAward is true. In the coin path nothing here
-        // clears the flag; in the cash path it is cleared only inside the LoadRmb callback.
+        // One finished video pays once: the flag is cleared as soon as it is seen, in both paths.
         if (MyConstData.MainVideoAward)
         {
+            MyConstData.MainVideoAward = false;
              if (MyConstData.RedandCoin==0)
             {
                 int GainData = int.Parse(GainCoin.text);
@@ -177,12 +177,11 @@ public class HintGetView : MonoBehaviour
             else
             {
                 float GainData = float.Parse(GainCoin.text);
-                // Twice the shown amount is credited locally, while LoadRmb is passed the single
-                // amount.
+                // Twice the shown amount is credited locally and sent to the backend.
                 Global.GetRmb(GainData*2);
                 Debug.Log(MyConstData.Rmb);
 
-                StartCoroutine(Global.Instance.LoadRmb(GainData,(result,jsondata)=>{
+                StartCoroutine(Global.Instance.LoadRmb(GainData*2,(result,jsondata)=>{
 
                       Global.PopOpenSetActive(transform.gameObject);
                     MyConstData.TaskShakeCoin = 0;
@@ -204,7 +203,6 @@ public class HintGetView : MonoBehaviour
                     }
                     MyConstData.DrawCoinIndexRed = 0;
                     Global.GameRain();
-                    MyConstData.MainVideoAward = false;
                 }));
                
               

@@ -96,6 +96,7 @@ public class HintGetView : MonoBehaviour
                 // parse failure lands in the catch below, which closes the popup and rethrows.
                 int GainData = int.Parse(GainCoin.text);
                 Global.GetAddCoin(GainData);
+                Global.PopOpenSetActive(transform.gameObject);
             }
             else
             {  
@@ -173,6 +174,7 @@ public class HintGetView : MonoBehaviour
             {
                 int GainData = int.Parse(GainCoin.text);
                 Global.GetAddCoin(GainData*2);
+                Global.PopOpenSetActive(transform.gameObject);
             }
             else
             {

@@ -71,6 +71,7 @@ public class RewardTests : GameTest
         Assert(!Active(Popup + "Title") && TextOf(Popup + "Gain/ContentBG/GainCoin") == "500", "coin popup");
         ClickCommonWhenShown();
         Xunit.Assert.Equal(500, MyConstData.UserCoin);
+        Xunit.Assert.False(Active(Popup));
     }
 
     [Fact]
@@ -90,6 +91,7 @@ public class RewardTests : GameTest
         EngineHost.Send("Main Camera", "videoAdCallback");
         EngineHost.RunFrames(10);
         Xunit.Assert.Equal(1000, MyConstData.UserCoin);
+        Xunit.Assert.False(Active(Popup));
     }
 
     [Fact]
@@ -208,11 +210,10 @@ public class RewardTests : GameTest
         Xunit.Assert.Equal(coins.ToString(), TextOf(Popup + "Gain/ContentBG/GainCoin"));
     }
 
-    // Paying it opens View/SignView, which is another issue's.
     [Fact]
-    public void OneAwardShowsEighteenEightyEightAndMarksTheSignInScreen()
+    public void OneAwardPaysEighteenEightyEightThenOpensTheSignInScreen()
     {
-        Enter();
+        Enter(server: true);
         Open(Main + "Buttons/OneAwardBtn");
         Click(Main + "OneAward/GetAward");
         Assert(!Active(Main + "OneAward") && Active(Popup + "Title"), "cash popup");
@@ -220,6 +221,8 @@ public class RewardTests : GameTest
         Xunit.Assert.Equal(1, MyConstData.GetRedRainLoadSign);
         ClickCommonWhenShown();
         Xunit.Assert.Equal(18.88f, MyConstData.Rmb);
+        Assert(EngineHost.RunUntil(() => Active("Canvas/SignView")), "sign-in screen");
+        Xunit.Assert.Equal(0, MyConstData.GetRedRainLoadSign);
     }
 
     [Fact]

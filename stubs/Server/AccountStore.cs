@@ -1,3 +1,4 @@
+// Stand-in for the game's servers: the accounts that the account server, game server and web backend share, in memory.
 using System;
 using System.Collections.Generic;
 using System.Security.Cryptography;

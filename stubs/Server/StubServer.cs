@@ -1,3 +1,4 @@
+// Stand-in for the game's account server and game server (TCP, frames of src/Socket.cs), started with the web backend.
 using System;
 using System.Buffers.Binary;
 using System.Collections.Concurrent;

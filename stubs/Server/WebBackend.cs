@@ -1,3 +1,4 @@
+// Stand-in for the game's web backend: cash, main data (invitees), withdrawals, invite codes and app downloads.
 using System;
 using System.Collections.Specialized;
 using System.Globalization;

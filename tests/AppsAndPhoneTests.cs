@@ -13,12 +13,6 @@ public class AppsAndPhoneTests : GameTest
 
     static Slider SliderOf(string path) => EngineHost.Find(path).GetComponent<Slider>();
 
-    void OpenFromMain(string button)
-    {
-        Assert(EngineHost.Click("Canvas/MainView/Buttons/" + button), button);
-        EngineHost.RunFrames(2);
-    }
-
     [Fact]
     public void PlayGameRedListsTheServersAppsDownloadsOneAndInstallsItAgainWithoutDownloading()
     {
@@ -26,7 +20,7 @@ public class AppsAndPhoneTests : GameTest
         SaveProgress();
         StartGame();
         EnterMainView();
-        OpenFromMain("PlayGameRedBtn");
+        Tap("Canvas/MainView/Buttons/PlayGameRedBtn");
         Transform list = EngineHost.Find(Play + "GameContent").transform;
         Assert(EngineHost.RunUntil(() => list.childCount == Server.Apps.Count), "apps listed");
         for (int i = 0; i < list.childCount; i++)
@@ -54,7 +48,7 @@ public class AppsAndPhoneTests : GameTest
         SaveProgress();
         StartGame();
         EnterMainView();
-        OpenFromMain("PlayGameRedBtn");
+        Tap("Canvas/MainView/Buttons/PlayGameRedBtn");
         Assert(EngineHost.Click(Play + "DemoGame"), "red packet");
         EngineHost.RunFrames(2);
         Xunit.Assert.Equal("0.5", TextOf(Play + "StayRedView/Red/Coin"));
@@ -75,7 +69,7 @@ public class AppsAndPhoneTests : GameTest
         SaveProgress();
         StartGame();
         EnterMainView();
-        OpenFromMain("RecomendGameBtn");
+        Tap("Canvas/MainView/Buttons/RecomendGameBtn");
         Transform content = EngineHost.Find("Canvas/MainView/RecomendGame/RecomGame/Content").transform;
         Assert(EngineHost.RunUntil(() => content.childCount == Server.Apps.Count), "apps listed");
         Xunit.Assert.Equal(Server.Apps.Select(a => a.Name), Enumerable.Range(0, content.childCount).Select(i => content.GetChild(i).Find("Top/Name").GetComponent<Text>().text));
@@ -96,7 +90,7 @@ public class AppsAndPhoneTests : GameTest
         SaveProgress();
         StartGame();
         EnterMainView();
-        OpenFromMain("WinPhoneBtn");
+        Tap("Canvas/MainView/Buttons/WinPhoneBtn");
         Assert(EngineHost.Click(Phone + "SignBtn"), "sign");
         EngineHost.RunSeconds(0.5f);
         Xunit.Assert.False(Active(Phone + "SignAward/Day1/Plane"));
@@ -116,7 +110,7 @@ public class AppsAndPhoneTests : GameTest
         SaveProgress(5, ("GetPhoneSignNumber", 3));
         StartGame();
         EnterMainView();
-        OpenFromMain("WinPhoneBtn");
+        Tap("Canvas/MainView/Buttons/WinPhoneBtn");
         Xunit.Assert.Equal(new[] { true, true, true, false, false, false, false }, Enumerable.Range(1, 7).Select(d => Active(Phone + "SignAward/Day" + d + "/Plane")));
         Xunit.Assert.Equal("已签到", TextOf(Phone + "SignBtn/Title"));
         Xunit.Assert.False(EngineHost.Click(Phone + "SignBtn"));
@@ -128,7 +122,7 @@ public class AppsAndPhoneTests : GameTest
         SaveProgress(5, ("PhoneDrawNumber", 1));
         StartGame();
         EnterMainView();
-        OpenFromMain("WinPhoneBtn");
+        Tap("Canvas/MainView/Buttons/WinPhoneBtn");
         UnityEngine.Random.InitState(9); // rolls 43: 红包碎片*8
         Assert(EngineHost.Click(Phone + "DrawBtn"), "draw");
         EngineHost.RunSeconds(2f);

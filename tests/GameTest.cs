@@ -106,6 +106,26 @@ public abstract class GameTest : IDisposable
         EngineHost.RunFrames(2);
     }
 
+    /// <summary>
+    /// Clicks, then runs two frames so that what the click showed has started.
+    /// </summary>
+    protected static void Tap(string path)
+    {
+        Assert(EngineHost.Click(path), "click " + path);
+        EngineHost.RunFrames(2);
+    }
+
+    /// <summary>
+    /// Waits for the reward popup's common button, shown after 2 s, and pays through it.
+    /// </summary>
+    protected static void TakeReward()
+    {
+        Assert(Active("Canvas/MainView/HintGetView"), "reward popup");
+        Xunit.Assert.False(Active("Canvas/MainView/HintGetView/CommonBtn"));
+        EngineHost.RunSeconds(2.1f);
+        Assert(EngineHost.Click("Canvas/MainView/HintGetView/CommonBtn"), "reward popup's common button");
+    }
+
     protected static void Assert(bool condition, string what)
     {
         Xunit.Assert.True(condition, what + "\n" + string.Join("\n", EngineHost.Log.TakeLast(20)));

@@ -15,12 +15,6 @@ public class HouseWifeBoardTests : GameTest
         Tap("Canvas/MainView/Buttons/" + button);
     }
 
-    static void Tap(string path)
-    {
-        Assert(EngineHost.Click(path), path);
-        EngineHost.RunFrames(2);
-    }
-
     static string[] Texts(string path)
     {
         Transform parent = EngineHost.Find(path).transform;

@@ -10,12 +10,10 @@ public class PersonCenterTests : GameTest
 
     void Open(string button = null)
     {
-        Assert(EngineHost.Click("Canvas/MainView/Buttons/PersonCenterBtn"), "person center button");
-        EngineHost.RunFrames(2);
+        Tap("Canvas/MainView/Buttons/PersonCenterBtn");
         if (button != null)
         {
-            Assert(EngineHost.Click(View + button), button);
-            EngineHost.RunFrames(2);
+            Tap(View + button);
         }
     }
 

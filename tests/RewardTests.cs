@@ -23,13 +23,6 @@ public class RewardTests : GameTest
 
     static void Click(string path) => Assert(EngineHost.Click(path), "click " + path);
 
-    // Clicks, then runs a frame so that what it showed has started.
-    static void Open(string path)
-    {
-        Click(path);
-        EngineHost.RunFrames(1);
-    }
-
     static void Award(string count, int type)
     {
         Global.Instance.StartAwardStream(count, type, true, 2);
@@ -46,21 +39,13 @@ public class RewardTests : GameTest
 
     static string[] Children(string path) => Kids(path).Select(g => g.name).ToArray();
 
-    // The common button shows after 2 s.
-    static void ClickCommonWhenShown()
-    {
-        Xunit.Assert.False(Active(Popup + "CommonBtn"));
-        EngineHost.RunSeconds(2.1f);
-        Click(Popup + "CommonBtn");
-    }
-
     [Fact]
     public void AwardStreamShowsCashInYuanOrCoinsAndTheCommonButtonPaysIt()
     {
         Enter(server: true);
         Award("3.5", 2);
         Assert(Active(Popup + "Title") && TextOf(Popup + "Gain/ContentBG/GainCoin") == "3.5", "cash popup");
-        ClickCommonWhenShown();
+        TakeReward();
         Xunit.Assert.Equal(3.5f, MyConstData.Rmb);
         Assert(EngineHost.RunUntil(() => !Active(Popup)), "popup closes on the backend's answer");
         Xunit.Assert.Equal(350, BackendCents());
@@ -69,7 +54,7 @@ public class RewardTests : GameTest
 
         Award("500", 1);
         Assert(!Active(Popup + "Title") && TextOf(Popup + "Gain/ContentBG/GainCoin") == "500", "coin popup");
-        ClickCommonWhenShown();
+        TakeReward();
         Xunit.Assert.Equal(500, MyConstData.UserCoin);
         Xunit.Assert.False(Active(Popup));
     }
@@ -111,7 +96,7 @@ public class RewardTests : GameTest
     public void WheelSpinsStopsOnAPrizeSlotAndPaysItThroughThePopup()
     {
         Enter(saved: ("DrawNumber", 10));
-        Open(Main + "Buttons/DrawBtn");
+        Tap(Main + "Buttons/DrawBtn");
         Xunit.Assert.Equal("剩余次数:10", TextOf(Wheel + "DrawNumberText"));
         UnityEngine.Random.InitState(2); // draws 78: the small-coins slot
         Click(Wheel + "DrawBtn");
@@ -122,7 +107,7 @@ public class RewardTests : GameTest
         Assert(Vector3.Angle(up, Quaternion.Euler(0, 0, 4 * 60) * Vector3.up) <= 10.5f, "stopped on slot 4");
         int coins = MyConstData.TaskShakeCoin;
         Assert(coins >= 50000 && coins < 100000 && TextOf(Popup + "Gain/ContentBG/GainCoin") == coins.ToString(), "small coins shown");
-        ClickCommonWhenShown();
+        TakeReward();
         Xunit.Assert.Equal(coins, MyConstData.UserCoin);
         Assert(EngineHost.Click(Wheel + "DrawBtn"), "wheel usable again");
     }
@@ -131,7 +116,7 @@ public class RewardTests : GameTest
     public void WheelWithNoSpinsLeftAsksForAVideoThatAddsASpin()
     {
         Enter();
-        Open(Main + "Buttons/DrawBtn");
+        Tap(Main + "Buttons/DrawBtn");
         Application.platform = RuntimePlatform.Android;
         Click(Wheel + "DrawBtn");
         Assert(MyConstData.WatchVideo == 1 && Logged("showVideoAd(24)"), "video asked");
@@ -144,7 +129,7 @@ public class RewardTests : GameTest
     public void WheelRulesOpenAndCloseAndReturnLeaves()
     {
         Enter();
-        Open(Main + "Buttons/DrawBtn");
+        Tap(Main + "Buttons/DrawBtn");
         Click(Wheel + "GameRule");
         Assert(Active(Wheel + "Rule"), "rules open");
         Click(Wheel + "Rule/BG/Return");
@@ -157,7 +142,7 @@ public class RewardTests : GameTest
     public void RedRainCountsDownCollectsClickedEnvelopesAndPaysATenth()
     {
         Enter();
-        Open(Main + "Buttons/RedRainBtn");
+        Tap(Main + "Buttons/RedRainBtn");
         Xunit.Assert.Equal(2, MyConstData.WatchVideo);
         EngineHost.Send("Main Camera", "videoAdCallback");
         Image count = EngineHost.Find(RainView + "Loading/LoadingTime").GetComponent<Image>();
@@ -197,7 +182,7 @@ public class RewardTests : GameTest
     public void SmashBoxFillsWithClicksAndPaysAtThreeQuarters()
     {
         Enter();
-        Open(Main + "Buttons/SmashBoxBtn");
+        Tap(Main + "Buttons/SmashBoxBtn");
         UnityEngine.Random.InitState(1); // draws 25: coins
         for (int i = 0; i < 4; i++)
         {
@@ -214,12 +199,12 @@ public class RewardTests : GameTest
     public void OneAwardPaysEighteenEightyEightThenOpensTheSignInScreen()
     {
         Enter(server: true);
-        Open(Main + "Buttons/OneAwardBtn");
+        Tap(Main + "Buttons/OneAwardBtn");
         Click(Main + "OneAward/GetAward");
         Assert(!Active(Main + "OneAward") && Active(Popup + "Title"), "cash popup");
         Xunit.Assert.Equal("18.88", TextOf(Popup + "Gain/ContentBG/GainCoin"));
         Xunit.Assert.Equal(1, MyConstData.GetRedRainLoadSign);
-        ClickCommonWhenShown();
+        TakeReward();
         Xunit.Assert.Equal(18.88f, MyConstData.Rmb);
         Assert(EngineHost.RunUntil(() => Active("Canvas/SignView")), "sign-in screen");
         Xunit.Assert.Equal(0, MyConstData.GetRedRainLoadSign);
@@ -230,11 +215,11 @@ public class RewardTests : GameTest
     {
         Enter();
         MyConstData.TaskShakeCoin = 300;
-        Open(Main + "Buttons/PersonHintBtn");
+        Tap(Main + "Buttons/PersonHintBtn");
         Xunit.Assert.Equal("300", TextOf(Main + "PersonHint/Coin"));
         Click(Main + "PersonHint/CommonBtn");
         Assert(MyConstData.UserCoin == 300 && !Active(Main + "PersonHint") && Active(Main + "Rain"), "common pays");
-        Open(Main + "Buttons/PersonHintBtn");
+        Tap(Main + "Buttons/PersonHintBtn");
         Click(Main + "PersonHint/VideoBtn");
         Xunit.Assert.Equal(9, MyConstData.WatchVideo);
         EngineHost.RunSeconds(0.6f);
@@ -246,7 +231,7 @@ public class RewardTests : GameTest
     {
         Enter(server: true);
         UnityEngine.Random.InitState(1);
-        Open(Main + "Buttons/StayRedBtn");
+        Tap(Main + "Buttons/StayRedBtn");
         float cash = float.Parse(TextOf(Main + "StayRed/Red/Coin"));
         Assert(cash >= 0.5f && cash <= 2f && TextOf(Main + "StayRed/ViewContent") == cash + "元", "offer " + cash);
         Click(Main + "StayRed/GetRed/Commonbtn");
@@ -262,7 +247,7 @@ public class RewardTests : GameTest
     public void OnClickGetCoinAddsEveryTwoSecondsUpToItsCap()
     {
         Enter();
-        Open(Main + "Buttons/OnClickGetCoinBtn");
+        Tap(Main + "Buttons/OnClickGetCoinBtn");
         EngineHost.RunSeconds(2.05f);
         Assert(TextOf(Main + "OnClickGetCoin/UpperCount") == "3000" && TextOf(Main + "OnClickGetCoin/Count") == "100", "first tick");
         EngineHost.RunSeconds(2.05f);

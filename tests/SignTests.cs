@@ -16,16 +16,6 @@ public class SignTests : GameTest
         PlayerPrefs.SetString("TimeNumberUpperIndex", DateTime.Now.AddDays(-1).ToString("yyyy'/'MM'/'dd"));
     }
 
-    /// <summary>
-    /// Waits for the reward popup's common button and pays through it.
-    /// </summary>
-    static void TakeReward()
-    {
-        Assert(Active("Canvas/MainView/HintGetView"), "reward popup");
-        EngineHost.RunSeconds(2.1f);
-        Assert(EngineHost.Click("Canvas/MainView/HintGetView/CommonBtn"), "reward popup's common button");
-    }
-
     [Fact]
     public void FirstStartOpensDayOneAndTheCommonClaimPays40000ThroughTheRewardPopup()
     {

@@ -25,10 +25,10 @@ public class Load : MonoBehaviour {
             this.transform.Find("Offline").GetComponent<OfflineAward>().CoinText.text = CoinNumber.ToString();
         }
         // PlayerPrefs.GetInt returns 0 for a missing key, so on a fresh install every counter
-        // below starts at 0.
+        // below starts at 0, except Level, which keeps the level 1 that the login set.
         int IndexSaveCoin = PlayerPrefs.GetInt("UserCoin");
         MyConstData.UserCoin = IndexSaveCoin;
-        int LevelNumber = PlayerPrefs.GetInt("Level");
+        int LevelNumber = PlayerPrefs.GetInt("Level", MyConstData.Level);
         MyConstData.Level = LevelNumber;
         int signNumber = PlayerPrefs.GetInt("SignNumberIndex");
         int playgameNumber = PlayerPrefs.GetInt("PlayGameIndexNumber");

@@ -44,6 +44,18 @@ public class HouseWifeBoardTests : GameTest
     }
 
     [Fact]
+    public void ANewPlayerOpensTheHouseScreenAtLevelOne()
+    {
+        StartGame();
+        EnterMainView();
+        Tap("Canvas/SignView/BG/Return");
+        Tap("Canvas/MainView/Buttons/HouseBtn");
+        Xunit.Assert.False(Logged("[exception]"));
+        Xunit.Assert.Equal(new[] { "Lv.1", "茅草屋1号", "100/分钟", "0.2%", "1000", "押运车*1" }, Texts("Canvas/HouseView/Plank/TextCount"));
+        Xunit.Assert.True(Active("Canvas/HouseView/Content/HouseContent/2/Mask"));
+    }
+
+    [Fact]
     public void AWifeCardRevealsThreeHeroinesAndRecordsTheClickedOne()
     {
         Open("WiveBtn");

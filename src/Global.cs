@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Globalization;
 using LitJson;
+using MoleMole;
 using Pblogic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -17,6 +18,9 @@ public class Global
     //网页后台端口, 地址为 MyConstData.Service_post
     public static int WebPort = 8080;
 
+    //奖励弹窗打开前最前的界面, 弹窗关闭时放回最前
+    private static Transform AwardScreen;
+
     public static void PushOpenSetActive(GameObject obj)
     {
         obj.SetActive(true);
@@ -25,6 +29,11 @@ public class Global
     public static void PopOpenSetActive(GameObject obj)
     {
         obj.SetActive(false);
+        if (AwardScreen != null && obj.GetComponent<HintGetView>() != null)
+        {
+            AwardScreen.SetAsLastSibling();
+            AwardScreen = null;
+        }
     }
 
     /// <summary>
@@ -156,14 +165,24 @@ public class Global
 
     /// <summary>
     /// Shows the reward popup HintGetView above the current screen: type 1 pays count coins, any
-    /// other type count yuan, held in TaskShakeCoin as hundredths.
+    /// other type count yuan, held in TaskShakeCoin as hundredths. The popup lives in MainView, so
+    /// MainView comes to the front until the popup closes, and then that screen again.
     /// </summary>
     public void StartAwardStream(string count, int type, bool isDouble, int source)
     {
         CallActivity("startAwardStream", count, type, isDouble, source);
         MyConstData.RedandCoin = type == 1 ? 0 : 1;
         MyConstData.TaskShakeCoin = type == 1 ? int.Parse(count) : (int)Math.Round(float.Parse(count) * 100);
-        Transform mainView = Canvas().Find("MainView");
+        Transform canvas = Canvas();
+        for (int i = canvas.childCount - 1; i >= 0; i--)
+        {
+            if (canvas.GetChild(i).gameObject.activeSelf && canvas.GetChild(i).GetComponent<BaseView>() != null)
+            {
+                AwardScreen = canvas.GetChild(i);
+                break;
+            }
+        }
+        Transform mainView = canvas.Find("MainView");
         mainView.SetAsLastSibling();
         PushOpenSetActive(mainView.Find("HintGetView").gameObject);
     }

@@ -107,8 +107,10 @@ public class RewardTests : GameTest
         Assert(Vector3.Angle(up, Quaternion.Euler(0, 0, 4 * 60) * Vector3.up) <= 10.5f, "stopped on slot 4");
         int coins = MyConstData.TaskShakeCoin;
         Assert(coins >= 50000 && coins < 100000 && TextOf(Popup + "Gain/ContentBG/GainCoin") == coins.ToString(), "small coins shown");
+        Assert(EngineHost.Find(Main).transform.GetSiblingIndex() > EngineHost.Find(Wheel).transform.GetSiblingIndex(), "popup over the wheel");
         TakeReward();
         Xunit.Assert.Equal(coins, MyConstData.UserCoin);
+        Assert(EngineHost.Find(Wheel).transform.GetSiblingIndex() > EngineHost.Find(Main).transform.GetSiblingIndex(), "the wheel in front again");
         Assert(EngineHost.Click(Wheel + "DrawBtn"), "wheel usable again");
     }
 

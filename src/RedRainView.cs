@@ -21,6 +21,7 @@ public class RedRainView : MoleMole.BaseView
     public override void OnEnter(MoleMole.BaseContext context)
     {
         IsLoad = false;
+        MyConstData.RedRainAddCoin = 0;
         Global.PopOpenSetActive(transform.Find("RedView").gameObject);
         Global.PushOpenSetActive(LoadingTime.transform.parent.gameObject);
         LoadingTime.sprite = Resources.Load<Sprite>("Load/3");

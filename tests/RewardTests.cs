@@ -144,40 +144,45 @@ public class RewardTests : GameTest
     public void RedRainCountsDownCollectsClickedEnvelopesAndPaysATenth()
     {
         Enter();
-        Tap(Main + "Buttons/RedRainBtn");
-        Xunit.Assert.Equal(2, MyConstData.WatchVideo);
-        EngineHost.Send("Main Camera", "videoAdCallback");
-        Image count = EngineHost.Find(RainView + "Loading/LoadingTime").GetComponent<Image>();
-        foreach (string step in new[] { "3", "2", "1", "Go" })
+        // The second rain of the session pays only its own two taps.
+        foreach (int most in new[] { 100, 2 })
         {
-            EngineHost.RunSeconds(0.5f);
-            Assert(Active(RainView + "Loading") && count.sprite.name == step, "countdown " + step);
-            EngineHost.RunSeconds(0.5f);
-        }
-        EngineHost.RunSeconds(0.5f);
-        Xunit.Assert.False(Active(RainView + "Loading"));
-        HashSet<GameObject> clicked = new HashSet<GameObject>();
-        while (!Active(RainView + "RedView"))
-        {
-            foreach (GameObject red in Kids(RainView + "RedContent"))
+            float before = MyConstData.Rmb, end = Time.time + 40;
+            Tap(Main + "Buttons/RedRainBtn");
+            Xunit.Assert.Equal(2, MyConstData.WatchVideo);
+            EngineHost.Send("Main Camera", "videoAdCallback");
+            Image count = EngineHost.Find(RainView + "Loading/LoadingTime").GetComponent<Image>();
+            foreach (string step in new[] { "3", "2", "1", "Go" })
             {
-                if (clicked.Add(red))
-                {
-                    Assert(EngineHost.Click(red), "envelope");
-                }
+                EngineHost.RunSeconds(0.5f);
+                Assert(Active(RainView + "Loading") && count.sprite.name == step, "countdown " + step);
+                EngineHost.RunSeconds(0.5f);
             }
             EngineHost.RunSeconds(0.5f);
-            Assert(Time.time < 40, "rain ends");
+            Xunit.Assert.False(Active(RainView + "Loading"));
+            HashSet<GameObject> clicked = new HashSet<GameObject>();
+            while (!Active(RainView + "RedView"))
+            {
+                foreach (GameObject red in Kids(RainView + "RedContent"))
+                {
+                    if (clicked.Count < most && clicked.Add(red))
+                    {
+                        Assert(EngineHost.Click(red), "envelope");
+                    }
+                }
+                EngineHost.RunSeconds(0.5f);
+                Assert(Time.time < end, "rain ends");
+            }
+            EngineHost.RunFrames(1);
+            Assert(clicked.Count >= Math.Min(most, 35) && clicked.Count <= 41, clicked.Count + " envelopes in 20 s");
+            float cash = clicked.Count / 10f;
+            Xunit.Assert.Equal(cash.ToString(), TextOf(RainView + "RedView/Get/Coin"));
+            Click(RainView + "RedView/Red/GetRed");
+            Assert(EngineHost.RunUntil(() => Active(RainView + "RedView/Get")), "opened");
+            Click(RainView + "RedView/Get/FurlRed");
+            Xunit.Assert.Equal(cash, MyConstData.Rmb - before, 3);
+            Assert(!Active("Canvas/RedRainView") && Active(Main + "Rain"), "back to the main view's rain");
         }
-        EngineHost.RunFrames(1);
-        Assert(clicked.Count >= 35 && clicked.Count <= 41, clicked.Count + " envelopes in 20 s");
-        float cash = clicked.Count / 10f;
-        Xunit.Assert.Equal(cash.ToString(), TextOf(RainView + "RedView/Get/Coin"));
-        Click(RainView + "RedView/Red/GetRed");
-        Assert(EngineHost.RunUntil(() => Active(RainView + "RedView/Get")), "opened");
-        Click(RainView + "RedView/Get/FurlRed");
-        Xunit.Assert.Equal(cash, MyConstData.Rmb);
-        Assert(!Active("Canvas/RedRainView") && Active(Main + "Rain"), "back to the main view's rain");
     }
 
     [Fact]

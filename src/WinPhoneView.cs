@@ -282,7 +282,7 @@ public class WinPhoneView : BaseView
                 {
                     // The roll picks a prize slot. GetDrawAwardNumber fires only when Count equals
                     // that slot, so the spin keeps going until the highlight reaches it.
-                    if (DrawNumer > 1 && DrawNumer <= 2)
+                    if (DrawNumer > 0 && DrawNumer <= 2)
                     {
                         GetDrawAwardNumber(-1, "Load/手机", "手机", 0);
                     }

@@ -119,23 +119,27 @@ public class AppsAndPhoneTests : GameTest
     [Fact]
     public void ADrawSpendsADrawStopsOnAPrizeAfterTheVideoAndCreditsItsPiecesThenAsksToLevelUp()
     {
-        SaveProgress(5, ("PhoneDrawNumber", 1));
+        SaveProgress(5, ("PhoneDrawNumber", 2));
         StartGame();
         EnterMainView();
         Tap("Canvas/MainView/Buttons/WinPhoneBtn");
-        UnityEngine.Random.InitState(9); // rolls 43: 红包碎片*8
-        Assert(EngineHost.Click(Phone + "DrawBtn"), "draw");
-        EngineHost.RunSeconds(2f);
-        Xunit.Assert.Equal("抽奖次数:0", TextOf(Phone + "DrawNumber"));
-        Xunit.Assert.False(Active(Phone + "AwardView"));
+        // Seed 4 rolls 82, 红包碎片*3 on slot Number 5; seed 146 rolls 1, the phone on Number -1.
+        foreach ((int seed, string prize, float red) in new[] { (4, "红包碎片*3", 3f), (146, "手机", 3f) })
+        {
+            UnityEngine.Random.InitState(seed);
+            Assert(EngineHost.Click(Phone + "DrawBtn"), "draw");
+            EngineHost.RunSeconds(2f);
+            Xunit.Assert.False(Active(Phone + "AwardView"));
 
-        Assert(EngineHost.Send("Main Camera", "videoAdCallback"), "video");
-        Assert(EngineHost.RunUntil(() => Active(Phone + "AwardView")), "prize");
-        Xunit.Assert.Equal("红包碎片*8", TextOf(Phone + "AwardView/AwardText"));
-        Assert(EngineHost.Click(Phone + "AwardView/Enter"), "take");
-        Xunit.Assert.Equal(8f, SliderOf(Phone + "RedSlider").value);
-        Xunit.Assert.Equal("8/100", TextOf(Phone + "RedSliderText"));
-        Xunit.Assert.Equal(0f, SliderOf(Phone + "PhoneSlider").value);
+            Assert(EngineHost.Send("Main Camera", "videoAdCallback"), "video");
+            Assert(EngineHost.RunUntil(() => Active(Phone + "AwardView")), "prize " + prize);
+            Xunit.Assert.Equal(prize, TextOf(Phone + "AwardView/AwardText"));
+            Assert(EngineHost.Click(Phone + "AwardView/Enter"), "take");
+            Xunit.Assert.Equal(red, SliderOf(Phone + "RedSlider").value);
+            Xunit.Assert.Equal(0f, SliderOf(Phone + "PhoneSlider").value);
+        }
+        Xunit.Assert.Equal("抽奖次数:0", TextOf(Phone + "DrawNumber"));
+        Xunit.Assert.Equal("3/100", TextOf(Phone + "RedSliderText"));
 
         Assert(EngineHost.Click(Phone + "DrawBtn"), "no draws left");
         Assert(Logged("请升级获取抽奖次数"), "level up hint");

@@ -94,6 +94,8 @@ public class HouseWifeBoardTests : GameTest
         string rows = "Canvas/RankingView/PersonData/Row";
         string[] Column(string name) => Enumerable.Range(1, 6).Where(r => Active(rows + r)).Select(r => TextOf(rows + r + "/" + name)).ToArray();
         Xunit.Assert.Equal(new[] { "1", "2", "3", "4", "5", "6" }, Column("Rank"));
+        bool[] Medals() => Enumerable.Range(1, 6).Select(r => Active(rows + r + "/Rank/Image") && EngineHost.Find(rows + r + "/Rank/Image").GetComponent<UnityEngine.UI.Image>().enabled).ToArray();
+        Xunit.Assert.Equal(new[] { true, true, true, false, false, false }, Medals());
         Xunit.Assert.Equal(new[] { "刘洋4", "陈杰5", "杨静6", "赵磊7", "黄敏8", "周强9" }, Column("Name"));
         int[] cars = Column("Coin").Select(int.Parse).ToArray();
         Xunit.Assert.Equal(cars.OrderBy(c => c), cars);
@@ -101,6 +103,7 @@ public class HouseWifeBoardTests : GameTest
         Tap("Canvas/RankingView/Right");
         Xunit.Assert.Equal(new[] { "7", "8", "9", "10", "11", "12" }, Column("Rank"));
         Xunit.Assert.Equal("吴霞10", TextOf(rows + "1/Name"));
+        Xunit.Assert.DoesNotContain(true, Medals());
         Tap("Canvas/RankingView/Left");
         Xunit.Assert.Equal(new[] { "1", "2", "3", "4", "5", "6" }, Column("Rank"));
 

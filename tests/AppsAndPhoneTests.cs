@@ -17,9 +17,9 @@ public class AppsAndPhoneTests : GameTest
     public void PlayGameRedListsTheServersAppsDownloadsOneAndInstallsItAgainWithoutDownloading()
     {
         StartServer();
-        SaveProgress();
         StartGame();
         EnterMainView();
+        Tap("Canvas/SignView/BG/Return");
         Tap("Canvas/MainView/Buttons/PlayGameRedBtn");
         Transform list = EngineHost.Find(Play + "GameContent").transform;
         Assert(EngineHost.RunUntil(() => list.childCount == Server.Apps.Count), "apps listed");

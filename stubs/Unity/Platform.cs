@@ -68,7 +68,7 @@ public static class Application
     public static RuntimePlatform platform { get; set; }
     public static string persistentDataPath
     {
-        get => dataPath;
+        get { Directory.CreateDirectory(dataPath); return dataPath; } // Unity's folder always exists
         set { if (dataPath != value) { dataPath = value; PlayerPrefs.Drop(); } }
     }
     static Application() => Defaults();

@@ -176,9 +176,10 @@ public class Global
         Transform canvas = Canvas();
         for (int i = canvas.childCount - 1; i >= 0; i--)
         {
-            if (canvas.GetChild(i).gameObject.activeSelf && canvas.GetChild(i).GetComponent<BaseView>() != null)
+            Transform screen = canvas.GetChild(i);
+            if (screen.gameObject.activeSelf && screen.GetComponent<BaseView>() != null)
             {
-                AwardScreen = canvas.GetChild(i);
+                AwardScreen = screen;
                 break;
             }
         }

@@ -68,8 +68,8 @@ public static class Application
     public static RuntimePlatform platform { get; set; }
     public static string persistentDataPath
     {
-        get { Directory.CreateDirectory(dataPath); return dataPath; } // Unity's folder always exists
-        set { if (dataPath != value) { dataPath = value; PlayerPrefs.Drop(); } }
+        get => dataPath;
+        set { if (dataPath != value) { dataPath = value; PlayerPrefs.Drop(); Directory.CreateDirectory(value); } } // Unity's folder always exists
     }
     static Application() => Defaults();
     internal static void Defaults()
@@ -122,7 +122,6 @@ public static class PlayerPrefs
     public static bool HasKey(string key) => S.ContainsKey(key);
     public static void Save()
     {
-        Directory.CreateDirectory(Application.persistentDataPath);
         File.WriteAllText(FilePath, JsonSerializer.Serialize(S, options));
     }
 }

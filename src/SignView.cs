@@ -148,8 +148,8 @@ public class SignView :BaseView
         transform.SetAsLastSibling();
     }
     /// <summary>
-    /// Highlights the slot of the next day to claim. The counter is used directly as an index, so
-    /// it must be 0..6 here or the lookup throws.
+    /// Highlights the slot of the next day to claim. The counter is used directly as an index; once
+    /// all seven days are claimed there is no next day, so nothing is highlighted.
     /// </summary>
     void Start()
     {
@@ -157,7 +157,7 @@ public class SignView :BaseView
         {
             Global.PushOpenSetActive(SignContentIndex[MyConstData.SignNumberIndex].transform.Find("Spine").gameObject);
         }
-        else
+        else if (MyConstData.SignNumberIndex < SignContentIndex.Length)
         {
             Global.PushOpenSetActive(SignContentIndex[MyConstData.SignNumberIndex].transform.Find("Spine").gameObject);
         }
@@ -312,7 +312,7 @@ public class SignView :BaseView
                 MyConstData.TaskShakeCoin = 40000;
                 break;
             case 2:
-                Global.GetRmb(8f);
+                Global.GetRmb(8.8f);
 
                 break;
             case 3:
@@ -329,7 +329,7 @@ public class SignView :BaseView
                 MyConstData.TaskShakeCoin = 150000;
                 break;
             case 7:
-                Global.GetRmb(18f);
+                Global.GetRmb(18.8f);
                 break;
             default:
                 break;
@@ -366,7 +366,7 @@ public class SignView :BaseView
                     MyConstData.TaskShakeCoin = 120000;
                     break;
                 case 2:
-                    Global.GetRmb(8f);
+                    Global.GetRmb(8.8f);
 
                     break;
                 case 3:
@@ -382,7 +382,7 @@ public class SignView :BaseView
                     MyConstData.TaskShakeCoin = 450000;
                     break;
                 case 7:
-                    Global.GetRmb(18f);
+                    Global.GetRmb(18.8f);
                     break;
                 default:
                     break;

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -35,7 +36,7 @@ public class SignTests : GameTest
     }
 
     [Fact]
-    public void DayTwoPaysEightYuanThenTheEnvelopeIsCollected()
+    public void DayTwoPaysTheAdvertisedEightPointEightYuanThenTheEnvelopeIsCollected()
     {
         SignedYesterday(1);
         StartGame();
@@ -47,14 +48,14 @@ public class SignTests : GameTest
 
         Assert(EngineHost.Click(Sign + "Enter"), "common claim");
         EngineHost.RunFrames(1);
-        Xunit.Assert.Equal(8f, MyConstData.Rmb);
+        Xunit.Assert.Equal(8.8f, MyConstData.Rmb);
         Assert(Active(Stay + "Red"), "envelope");
         Xunit.Assert.Equal("8.8", TextOf(Stay + "Red/Coin"));
         Xunit.Assert.Equal("8元", TextOf(Stay + "ViewContent"));
 
         Assert(EngineHost.Click(Stay + "GetRed/Commbtn"), "direct claim");
         Assert(EngineHost.Click(Stay + "Get/FurlBtn"), "collect");
-        Xunit.Assert.Equal(16.8f, MyConstData.Rmb);
+        Xunit.Assert.Equal(17.6f, MyConstData.Rmb);
         Assert(!Active("Canvas/SignView") && Active("Canvas/MainView"), "back to the main view");
     }
 
@@ -73,7 +74,7 @@ public class SignTests : GameTest
         Assert(Active(Stay + "Get/FurlBtn") && !Active(Stay + "GetRed"), "collect panel after the video");
 
         Assert(EngineHost.Click(Stay + "Return"), "close");
-        Xunit.Assert.Equal(8f, MyConstData.Rmb);
+        Xunit.Assert.Equal(8.8f, MyConstData.Rmb);
         Assert(!Active("Canvas/SignView") && Active("Canvas/MainView"), "back to the main view");
     }
 
@@ -92,6 +93,20 @@ public class SignTests : GameTest
         Xunit.Assert.False(EngineHost.Click(Sign + "Enter"));
         Xunit.Assert.Equal(1, MyConstData.SignNumberIndex);
 
+        Assert(EngineHost.Click(Sign + "BG/Return"), "return");
+        Assert(!Active("Canvas/SignView") && Active("Canvas/MainView"), "back to the main view");
+    }
+
+    [Fact]
+    public void AfterAllSevenDaysTheScreenMarksEveryDayAndStillCloses()
+    {
+        SaveProgress(5, ("SignNumberIndex", 7));
+        StartGame();
+        EnterMainView();
+        Tap("Canvas/MainView/Buttons/SignBtn");
+        Assert(!Logged("[exception]"), "no exception");
+        Assert(Enumerable.Range(1, 7).All(d => Active(Sign + "SignContentIndex/Day" + d + "/BG")), "every day marked");
+        Xunit.Assert.Equal("已签到", TextOf(Sign + "Enter/CommonGetText"));
         Assert(EngineHost.Click(Sign + "BG/Return"), "return");
         Assert(!Active("Canvas/SignView") && Active("Canvas/MainView"), "back to the main view");
     }

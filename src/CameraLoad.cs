@@ -262,7 +262,7 @@ public class CameraLoad : MonoBehaviour {
                 //主界面彈珠台10秒紅包
                 case 15:
                     {
-                        float TaskMoney = MyConstData.DrawRedAward * 2;
+                        float TaskMoney = MyConstData.DrawRedAward;
                         Global.GetRmb(TaskMoney);
                         StartCoroutine(Global.Instance.LoadRmb(TaskMoney, (result, jsondata) =>
                         {

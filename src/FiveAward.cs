@@ -46,7 +46,7 @@ public class FiveAward : MonoBehaviour
                 break;
         }
         PeopleSpine.GetComponent<SkeletonGraphic>().startingAnimation = FiveNumber.ToString();
-        PeopleSpine.GetComponent<SkeletonGraphic>().AnimationState.SetAnimation(FiveNumber, FiveNumber.ToString(), false);
+        PeopleSpine.GetComponent<SkeletonGraphic>().AnimationState.SetAnimation(0, FiveNumber.ToString(), false);
     }
 
     public void GetEnterMethod()

@@ -72,7 +72,7 @@ public class PlayStayView : MonoBehaviour
         Global.PopOpenSetActive(transform.Find("Get").gameObject);
         Global.PushOpenSetActive(transform.Find("GetRed").gameObject);
         Global.PopOpenSetActive(transform.gameObject); 
-        float Dnumber = float.Parse(Coin.text);
+        float Dnumber = float.Parse(Coin.text, System.Globalization.CultureInfo.InvariantCulture);
         Global.GetRmb(Dnumber);
         Debug.Log(MyConstData.Rmb);
     }

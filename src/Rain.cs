@@ -60,7 +60,7 @@ public class Rain : MonoBehaviour
                 itemGame.transform.localRotation = Quaternion.Euler(0, 0, 150);
             }
             itemGame.transform.SetParent(transform);
-            if (itemGame.name == "Coin")
+            if (itemGame.name == "Coin(Clone)")
             {
                 itemGame.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
             }

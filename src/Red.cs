@@ -28,7 +28,7 @@ public class Red : MonoBehaviour
         if (MyConstData.RedRainAddCoin != 0)
         {
             float TempCoin = MyConstData.RedRainAddCoin / 10;
-            Coin.text = TempCoin.ToString();
+            Coin.text = TempCoin.ToString(System.Globalization.CultureInfo.InvariantCulture);
         }
         else
         {
@@ -50,19 +50,20 @@ public class Red : MonoBehaviour
         tn.Pause();
         tn = transform.Find("Red/Get").DOScale(new Vector3(1.1f, 1.1f, 1.1f), 2).OnComplete(() =>
         {
-            transform.Find("Red/Get").DOScale(new Vector3(0.9f, 0.9f, 0.9f), 2);
+            tn = transform.Find("Red/Get").DOScale(new Vector3(0.9f, 0.9f, 0.9f), 2);
         });
     }
     public void GetRedMethod()
     {
         MyConstData.GrandGetRedNumber++;
+        timer = 0;
         IsRotatd = true;
     }
     public void FurlMethod()
     {
         try
         {
-            float G = float.Parse(Coin.text);
+            float G = float.Parse(Coin.text, System.Globalization.CultureInfo.InvariantCulture);
             Global.GetRmb(G);
             StartCoroutine(Global.Instance.LoadRmb(G, delegate (string result, string jsondata)
             {

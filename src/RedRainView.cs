@@ -124,6 +124,7 @@ public class RedRainView : MoleMole.BaseView
         // Integer Random.Range(1, 2) always returns 1, so each tap adds exactly one coin.
         float Award = UnityEngine.Random.Range(1, 2);
         MyConstData.RedRainAddCoin += Award;
+        btn.GetComponent<Button>().interactable = false;
         // The envelope shrinks to nothing over 0.3 s and is destroyed only when the tween
         // finishes.
         btn.transform.DOScale(Vector3.zero, 0.3f).OnComplete(() => {

@@ -38,6 +38,7 @@ public class SignHint : MonoBehaviour
         Global.Instance.ShowAdMethod(-1);
         }
         GainCoin.text = SignText.text;
+        Enabletimer = 0;
         IsEnableBtn = true;
         Global.PushOpenSetActive(transform.Find("Gain/Time").gameObject);
         StartCoroutine(Global.TimeSeconds(1.0f, () => {

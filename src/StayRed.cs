@@ -38,10 +38,10 @@ public class StayRed : MonoBehaviour
 
     private void OnEnable()
     {
-        // The amount is 0.5..2, truncated to four characters. For example, 1.2345 shows as "1.23".
+        // The amount is 0.5..2, shown to the cent. For example, 1.2345 shows as "1.23" and 1.5 as "1.50".
         float count = UnityEngine.Random.Range(0.5f, 2f);
-        Coin.text = count.ToString().Substring(0, 4);
-        ViewContent.text = count.ToString().Substring(0, 4) + "元";
+        Coin.text = count.ToString("0.00");
+        ViewContent.text = count.ToString("0.00") + "元";
         if (Coin.text.Length == 1)
         {
             CountTitle.transform.localPosition = new Vector3(33, CountTitle.transform.localPosition.y, CountTitle.transform.localPosition.z);

@@ -187,6 +187,11 @@ public class WinPhoneView : BaseView
     IEnumerator TimeSign()
     {
         yield return new WaitForSeconds(0.7f);
+        // A second tap in those 0.7 s finds the first one's sign-in already done.
+        if (!SignBtn.enabled)
+        {
+            yield break;
+        }
         MyConstData.GetPhoneSignNumber++;
         Global.PushOpenSetActive(SignAward[MyConstData.GetPhoneSignNumber - 1].transform.Find("Plane").gameObject);
         PhoneSlider.value += 5;
@@ -318,7 +323,7 @@ public class WinPhoneView : BaseView
                     }
                     if (DrawNumer > 81 && DrawNumer <= 101)
                     {
-                        GetDrawAwardNumber(5, "Load/红包", "红包碎片*3", 3);
+                        GetDrawAwardNumber(6, "Load/红包", "红包碎片*3", 3);
                     }
 
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -43,7 +44,7 @@ public class AppsAndPhoneTests : GameTest
     }
 
     [Fact]
-    public void TheDaysRedPacketOpensOnceAndCreditsHalfAYuan()
+    public void TheDaysRedPacketOpensOnceAndCreditsHalfAYuanInACommaDecimalLocaleToo()
     {
         SaveProgress();
         StartGame();
@@ -53,7 +54,16 @@ public class AppsAndPhoneTests : GameTest
         EngineHost.RunFrames(2);
         Xunit.Assert.Equal("0.5", TextOf(Play + "StayRedView/Red/Coin"));
         Assert(EngineHost.Click(Play + "StayRedView/GetRed/Commbtn"), "take");
-        Assert(EngineHost.Click(Play + "StayRedView/Get/FurlBtn"), "keep");
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Assert(EngineHost.Click(Play + "StayRedView/Get/FurlBtn"), "keep");
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
         Xunit.Assert.Equal(0.5f, MyConstData.Rmb);
         Xunit.Assert.False(Active(Play + "StayRedView"));
 
@@ -123,7 +133,7 @@ public class AppsAndPhoneTests : GameTest
         StartGame();
         EnterMainView();
         Tap("Canvas/MainView/Buttons/WinPhoneBtn");
-        // Seed 4 rolls 82, 红包碎片*3 on slot Number 5; seed 146 rolls 1, the phone on Number -1.
+        // Seed 4 rolls 82, 红包碎片*3 on slot Number 6; seed 146 rolls 1, the phone on Number -1.
         foreach ((int seed, string prize, float red) in new[] { (4, "红包碎片*3", 3f), (146, "手机", 3f) })
         {
             UnityEngine.Random.InitState(seed);

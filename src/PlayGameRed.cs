@@ -138,6 +138,13 @@ public class PlayGameRed : BaseView
                 yield return null;
             }
             yield return www;
+            if (!string.IsNullOrEmpty(www.error))
+            {
+                // Failed: nothing is saved and the button comes back, so the download can be tried again.
+                ac();
+                text.text = "下载";
+                yield break;
+            }
 
             //得到请求文件的流
             byte[] stream = www.bytes;

@@ -101,6 +101,13 @@ public class RecomendGame : MonoBehaviour
             }
 
             yield return www;
+            if (!string.IsNullOrEmpty(www.error))
+            {
+                // Failed: nothing is saved and the button comes back, so the download can be tried again.
+                ac();
+                text.text = "下载";
+                yield break;
+            }
 
             byte[] stream = www.bytes;
             FileStream fs = new FileStream(fileName, FileMode.Create);

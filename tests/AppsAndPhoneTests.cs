@@ -13,8 +13,19 @@ public class AppsAndPhoneTests : GameTest
 
     static Slider SliderOf(string path) => EngineHost.Find(path).GetComponent<Slider>();
 
+    // Clicks an app's button with the server gone: nothing is saved or installed and the button comes back to download again.
+    static void FailedDownloadCanBeRetried(Transform btn, string app)
+    {
+        Assert(EngineHost.Click(btn.gameObject), "download with the server gone");
+        Assert(EngineHost.RunUntil(() => btn.GetComponent<Button>().enabled), "download over");
+        Xunit.Assert.Equal("下载", btn.Find("Text").GetComponent<Text>().text);
+        Xunit.Assert.False(File.Exists(Path.Combine(Application.persistentDataPath, app + ".apk")));
+        Xunit.Assert.Equal(0, Installs(app));
+        Assert(EngineHost.Click(btn.gameObject), "download again");
+    }
+
     [Fact]
-    public void PlayGameRedListsTheServersAppsDownloadsOneAndInstallsItAgainWithoutDownloading()
+    public void PlayGameRedListsTheServersAppsDownloadsOneInstallsItAgainWithoutDownloadingAndRetriesAFailedDownload()
     {
         StartServer();
         StartGame();
@@ -40,6 +51,7 @@ public class AppsAndPhoneTests : GameTest
         Server.Dispose();
         Assert(EngineHost.Click(btn.gameObject), "install");
         Xunit.Assert.Equal(2, Installs(app));
+        FailedDownloadCanBeRetried(list.GetChild(1).Find("Btn"), Server.Apps[1].Name);
     }
 
     [Fact]
@@ -63,7 +75,7 @@ public class AppsAndPhoneTests : GameTest
     }
 
     [Fact]
-    public void RecomendGameListsTheAppsAndADragPagesThemUpToTheLast()
+    public void RecomendGameListsTheAppsPagesThemUpToTheLastAndRetriesAFailedDownload()
     {
         StartServer();
         SaveProgress();
@@ -82,6 +94,9 @@ public class AppsAndPhoneTests : GameTest
             after[i] = content.localPosition.x;
         }
         Xunit.Assert.Equal(new float[] { -670, -1340, -1340, -670 }, after);
+
+        Server.Dispose();
+        FailedDownloadCanBeRetried(content.GetChild(0).Find("ContentBG/Btn"), Server.Apps[0].Name);
     }
 
     [Fact]

@@ -116,6 +116,7 @@ public class PlayGameRed : BaseView
                     else
                     {
                         LoadApk(item.Name);
+                        Game.transform.Find("Btn").GetComponent<Button>().enabled = true;
                     }
                 });
             }

@@ -76,6 +76,7 @@ public class RecomendGame : MonoBehaviour
                     else
                     {
                         LoadApk(item.Name);
+                        obj.transform.Find("ContentBG/Btn").GetComponent<Button>().enabled = true;
                     }
                 });
             }

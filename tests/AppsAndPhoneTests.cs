@@ -51,6 +51,8 @@ public class AppsAndPhoneTests : GameTest
         Server.Dispose();
         Assert(EngineHost.Click(btn.gameObject), "install");
         Xunit.Assert.Equal(2, Installs(app));
+        Assert(EngineHost.Click(btn.gameObject), "install again");
+        Xunit.Assert.Equal(3, Installs(app));
         FailedDownloadCanBeRetried(list.GetChild(1).Find("Btn"), Server.Apps[1].Name);
     }
 
@@ -75,7 +77,7 @@ public class AppsAndPhoneTests : GameTest
     }
 
     [Fact]
-    public void RecomendGameListsTheAppsPagesThemUpToTheLastAndRetriesAFailedDownload()
+    public void RecomendGameListsTheAppsPagesThemUpToTheLastInstallsADownloadedAppAgainAndRetriesAFailedDownload()
     {
         StartServer();
         SaveProgress();
@@ -94,6 +96,14 @@ public class AppsAndPhoneTests : GameTest
             after[i] = content.localPosition.x;
         }
         Xunit.Assert.Equal(new float[] { -670, -1340, -1340, -670 }, after);
+
+        string app = Server.Apps[1].Name;
+        File.WriteAllText(Path.Combine(Application.persistentDataPath, app + ".apk"), "apk");
+        for (int i = 1; i <= 2; i++)
+        {
+            Assert(EngineHost.Click(content.GetChild(1).Find("ContentBG/Btn").gameObject), "install a downloaded app");
+            Xunit.Assert.Equal(i, Installs(app));
+        }
 
         Server.Dispose();
         FailedDownloadCanBeRetried(content.GetChild(0).Find("ContentBG/Btn"), Server.Apps[0].Name);

@@ -94,6 +94,11 @@ public class InviteFriendVie :BaseView
                     JsonData Data = JsonMapper.ToObject(jsondata);
                     
                     Debug.Log("数据的长度"+ Data["data"]["prenticeList"].Count);
+                    // The rows of the last visit make way for this one's.
+                    for (int i = 0; i < Content.childCount; i++)
+                    {
+                        Destroy(Content.GetChild(i).gameObject);
+                    }
                     // Number of empty rows needed to reach 10; with more than 10 invitees this is
                     // negative and the second loop adds nothing.
                     int Index = 10 - Data["data"]["prenticeList"].Count;

@@ -1,3 +1,4 @@
+using System.Linq;
 using Stubs;
 using UnityEngine;
 using Xunit;
@@ -55,6 +56,20 @@ public class InviteTests : GameTest
         Assert(EngineHost.Click(Rows.GetChild(2).Find("InviteBtn").gameObject), "third row");
         Assert(Logged("提现已申请"), "the third row only tells");
         Xunit.Assert.Equal(2, Server.Accounts.Find(MyConstData.UserId).Withdrawals);
+    }
+
+    [Fact]
+    public void ASecondVisitListsTheTenRowsInPlaceOfTheFirstVisits()
+    {
+        Login("a");
+        Open();
+        Tap(View + "InviteViewBG/Return");
+        Assert(EngineHost.Click("Canvas/MainView/Buttons/InviteBtn"), "invite button again");
+        Assert(EngineHost.RunUntil(() => EngineHost.Log.Count(line => line.StartsWith("数据的长度")) == 2), "second list");
+        EngineHost.RunFrames(2);
+        Xunit.Assert.Equal(10, Rows.childCount);
+        Xunit.Assert.Equal("第1位", RowText(0, "InviteIcon/Cont/TitleText"));
+        Xunit.Assert.Equal("第10位", RowText(9, "InviteIcon/Cont/TitleText"));
     }
 
     [Fact]

@@ -258,23 +258,23 @@ public class DespostCoinView : MonoBehaviour
         {
             Content[0].transform.Find("Title").GetComponent<Text>().text = "0.5元";
         }
-        else if(MyConstData.DepositSignNumber >= 7)
+        if (MyConstData.DepositSignNumber >= 7)
         {
             Content[1].transform.Find("Title").GetComponent<Text>().text = "1元";
         }
-        else if (MyConstData.DepositSignNumber >= 10)
+        if (MyConstData.DepositSignNumber >= 10)
         {
             Content[2].transform.Find("Title").GetComponent<Text>().text = "10元";
         }
-        else if (MyConstData.DepositSignNumber >= 15)
+        if (MyConstData.DepositSignNumber >= 15)
         {
             Content[2].transform.Find("Title").GetComponent<Text>().text = "15元";
         }
-        else if (MyConstData.DepositSignNumber >= 20)
+        if (MyConstData.DepositSignNumber >= 20)
         {
             Content[2].transform.Find("Title").GetComponent<Text>().text = "20元";
         }
-        else if (MyConstData.DepositSignNumber >= 20)
+        if (MyConstData.DepositSignNumber >= 25)
         {
             Content[2].transform.Find("Title").GetComponent<Text>().text = "25元";
         }

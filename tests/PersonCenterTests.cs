@@ -120,10 +120,10 @@ public class PersonCenterTests : GameTest
     }
 
     [Theory]
-    [InlineData(4, 3)]
-    [InlineData(6, 4)]
-    [InlineData(9, 5)]
-    public void SigningInOnceUnlocksBoxesAtFiveSevenAndTen(int signed, int unlocked)
+    [InlineData(4, 3, 0, "0.5元")]
+    [InlineData(6, 4, 1, "1元")]
+    [InlineData(9, 5, 2, "10元")]
+    public void SigningInOnceUnlocksBoxesAtFiveSevenAndTenAndRaisesABoxsAmount(int signed, int unlocked, int raised, string amount)
     {
         SaveProgress(5, ("DepositSignNumber", signed));
         StartGame();
@@ -137,6 +137,19 @@ public class PersonCenterTests : GameTest
         Xunit.Assert.False(EngineHost.Click(Wallet + "DespoitSignBtn"), "once a day");
         Xunit.Assert.True(Box(unlocked - 1).enabled && Box(unlocked - 1).image.sprite.name == "选中框");
         Xunit.Assert.False(Box(unlocked).enabled);
+        Xunit.Assert.Equal(amount, TextOf(Wallet + "Content/Box" + (raised + 1) + "/Title"));
+    }
+
+    [Theory]
+    [InlineData(20, "20元")]
+    [InlineData(25, "25元")]
+    public void TwentyAndTwentyFiveSignInsRaiseTheThirdBox(int signed, string amount)
+    {
+        SaveProgress(5, ("DepositSignNumber", signed));
+        StartGame();
+        EnterMainView();
+        Open("Despoit");
+        Xunit.Assert.Equal(amount, TextOf(Wallet + "Content/Box3/Title"));
     }
 
     [Fact]

@@ -58,7 +58,7 @@ public class PersonCenterView : BaseView
         RealName.transform.parent.Find("Content").GetComponent<Text>().text = "当日累计升级次数（" + MyConstData.GrandLevelNumber + "/5）";
 
         Global.LoadResource(HouseImage, "House/" + MyConstData.Level);
-        House.GetComponent<SkeletonGraphic>().AnimationState.SetAnimation(MyConstData.Level - 1, MyConstData.Level.ToString(), false);
+        House.GetComponent<SkeletonGraphic>().AnimationState.SetAnimation(0, MyConstData.Level.ToString(), false);
 
         transform.SetAsLastSibling();
     }
@@ -160,7 +160,7 @@ public class PersonCenterView : BaseView
 
     public void CopyNotice()
     {
-        te.text = Notice.text;
+        te.text = MyConstData.Notice.ToString();
         te.SelectAll();
         te.Copy();
     }

@@ -14,8 +14,19 @@ public class AppsAndPhoneTests : GameTest
 
     static Slider SliderOf(string path) => EngineHost.Find(path).GetComponent<Slider>();
 
+    // Clicks an app's button with the server gone: nothing is saved or installed and the button comes back to download again.
+    static void FailedDownloadCanBeRetried(Transform btn, string app)
+    {
+        Assert(EngineHost.Click(btn.gameObject), "download with the server gone");
+        Assert(EngineHost.RunUntil(() => btn.GetComponent<Button>().enabled), "download over");
+        Xunit.Assert.Equal("下载", btn.Find("Text").GetComponent<Text>().text);
+        Xunit.Assert.False(File.Exists(Path.Combine(Application.persistentDataPath, app + ".apk")));
+        Xunit.Assert.Equal(0, Installs(app));
+        Assert(EngineHost.Click(btn.gameObject), "download again");
+    }
+
     [Fact]
-    public void PlayGameRedListsTheServersAppsDownloadsOneAndInstallsItAgainWithoutDownloading()
+    public void PlayGameRedListsTheServersAppsDownloadsOneInstallsItAgainWithoutDownloadingAndRetriesAFailedDownload()
     {
         StartServer();
         StartGame();
@@ -41,6 +52,9 @@ public class AppsAndPhoneTests : GameTest
         Server.Dispose();
         Assert(EngineHost.Click(btn.gameObject), "install");
         Xunit.Assert.Equal(2, Installs(app));
+        Assert(EngineHost.Click(btn.gameObject), "install again");
+        Xunit.Assert.Equal(3, Installs(app));
+        FailedDownloadCanBeRetried(list.GetChild(1).Find("Btn"), Server.Apps[1].Name);
     }
 
     [Fact]
@@ -73,7 +87,7 @@ public class AppsAndPhoneTests : GameTest
     }
 
     [Fact]
-    public void RecomendGameListsTheAppsAndADragPagesThemUpToTheLast()
+    public void RecomendGameListsTheAppsPagesThemUpToTheLastInstallsADownloadedAppAgainAndRetriesAFailedDownload()
     {
         StartServer();
         SaveProgress();
@@ -92,6 +106,17 @@ public class AppsAndPhoneTests : GameTest
             after[i] = content.localPosition.x;
         }
         Xunit.Assert.Equal(new float[] { -670, -1340, -1340, -670 }, after);
+
+        string app = Server.Apps[1].Name;
+        File.WriteAllText(Path.Combine(Application.persistentDataPath, app + ".apk"), "apk");
+        for (int i = 1; i <= 2; i++)
+        {
+            Assert(EngineHost.Click(content.GetChild(1).Find("ContentBG/Btn").gameObject), "install a downloaded app");
+            Xunit.Assert.Equal(i, Installs(app));
+        }
+
+        Server.Dispose();
+        FailedDownloadCanBeRetried(content.GetChild(0).Find("ContentBG/Btn"), Server.Apps[0].Name);
     }
 
     [Fact]

@@ -185,7 +185,8 @@ public class Loading : BaseView
                     try
                     {
                         // The upper bound is exclusive, so this picks any index. An empty server
-                        // list makes the indexing throw, which the catch below logs.
+                        // list makes the indexing throw, which the catch below logs before it
+                        // shows the login button again.
                         int rd = UnityEngine.Random.Range(0, s2c2.Servers.Count);
                         Client.client = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
                         Client.client.Connect(s2c2.Servers[rd].Ip, (int)s2c2.Servers[rd].Port);
@@ -205,12 +206,21 @@ public class Loading : BaseView
                             else
                             {
                                 Debug.LogError("错误信息 : " + s2cg.Errmsg);
+                                // The rejected connection is closed, so the next login falls back
+                                // as it does without a server.
+                                Client.client.Close();
+                                Global.GameDebut("登录失败 请重新登录");
+                                Global.PopOpenSetActive(LoginText.gameObject);
+                                Global.PushOpenSetActive(LoginBtn.gameObject);
                             }
                         });
                     }
                     catch (Exception ex)
                     {
                         Debug.Log(ex.Message);
+                        Global.GameDebut("登录失败 请重新登录");
+                        Global.PopOpenSetActive(LoginText.gameObject);
+                        Global.PushOpenSetActive(LoginBtn.gameObject);
                     }
                 }
                 else

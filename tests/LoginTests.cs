@@ -20,11 +20,12 @@ public class LoginTests : GameTest
         Xunit.Assert.Equal(MyConstData.UserCoin.ToString(), TextOf("Canvas/MainView/Top/Coin"));
     }
 
-    [Fact]
-    public void ARejectedAuthStaysOnTheLoginScreenAndLogsTheError()
+    /// <summary>
+    /// An account server that signs in with a token the game server never issued, listing the game
+    /// server, or with no game server at all.
+    /// </summary>
+    TcpListener ForgedAccountServer(bool listed)
     {
-        StartServer();
-        // An account server that hands out a token the game server never issued.
         TcpListener forger = new TcpListener(IPAddress.Loopback, 0);
         forger.Start();
         Task.Run(() =>
@@ -33,17 +34,36 @@ public class LoginTests : GameTest
             {
                 c2s request = ReadFrame(socket);
                 SignInWithDeviceS2C reply = new SignInWithDeviceS2C { Token = "forged", Userid = 7, Username = "x" };
-                reply.Servers.Add(new ServerInfo { Ip = "127.0.0.1", Port = (uint)Server.GamePort });
+                if (listed)
+                {
+                    reply.Servers.Add(new ServerInfo { Ip = "127.0.0.1", Port = (uint)Server.GamePort });
+                }
                 socket.Send(proto.SerializeS2C(request.cmd, request.seq, reply.ToByteArray()));
                 socket.Receive(new byte[1]);
             }
         });
+        return forger;
+    }
+
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void ARejectedAuthOrAnEmptyServerListShowsTheLoginButtonAgainAndTheNextLoginFallsBack(bool listed)
+    {
+        StartServer();
+        TcpListener forger = ForgedAccountServer(listed);
         StartGame(accountPort: ((IPEndPoint)forger.LocalEndpoint).Port);
         Assert(EngineHost.Click("Canvas/LoadingView/LoginBtn"), "login");
-        Assert(EngineHost.RunUntil(() => Logged("错误信息")), "the auth error");
+        Assert(EngineHost.RunUntil(() => Active("Canvas/LoadingView/LoginBtn")), "the login button again");
+        Xunit.Assert.Equal(listed, Logged("错误信息"));
+        Xunit.Assert.False(Active("Canvas/LoadingView/LoginText"));
         EngineHost.RunSeconds(4);
         Xunit.Assert.Null(EngineHost.Find("Canvas/MainView"));
-        Xunit.Assert.True(Active("Canvas/LoadingView"));
+
+        Assert(EngineHost.Click("Canvas/LoadingView/LoginBtn"), "login again");
+        Assert(EngineHost.RunUntil(() => Active("Canvas/MainView")), "the fallback main view");
+        EngineHost.RunFrames(2);
+        Xunit.Assert.Equal("大漠孤烟", TextOf("Canvas/MainView/Top/Name"));
         forger.Stop();
     }
 

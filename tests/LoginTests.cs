@@ -98,4 +98,21 @@ public class LoginTests : GameTest
         Assert(EngineHost.RunUntil(() => Active("Canvas/MainView")), "main view");
         Xunit.Assert.Equal(Server.Accounts.Find(MyConstData.UserId).Username, MyConstData.UserName);
     }
+
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void OnAndroidARejectedAuthOrAnEmptyServerListShowsTheLoginViewAgain(bool listed)
+    {
+        StartServer();
+        TcpListener forger = ForgedAccountServer(listed);
+        StartGame(android: true, accountPort: ((IPEndPoint)forger.LocalEndpoint).Port);
+        Assert(EngineHost.Click("Canvas/LoadingView/LoginBtn"), "login");
+        EngineHost.Send("Main Camera", "codeCallback", "wx-code-1");
+        Assert(EngineHost.RunUntil(() => Logged("登录失败 请重新登录")), "the failed login toast");
+        Xunit.Assert.False(Active("Canvas/LoadingView/LoginText"));
+        Xunit.Assert.False(Logged("[exception]"));
+        Xunit.Assert.Null(EngineHost.Find("Canvas/MainView"));
+        forger.Stop();
+    }
 }

@@ -88,7 +88,7 @@ public class HouseWifeBoardTests : GameTest
     }
 
     [Fact]
-    public void TheRankingListsSixPlayersByRemainingCarsAndPages()
+    public void TheRankingListsSixPlayersWithTheirRemainingCarsAndPages()
     {
         Open("RankingBtn");
         string rows = "Canvas/RankingView/PersonData/Row";
@@ -97,8 +97,9 @@ public class HouseWifeBoardTests : GameTest
         bool[] Medals() => Enumerable.Range(1, 6).Select(r => Active(rows + r + "/Rank/Image") && EngineHost.Find(rows + r + "/Rank/Image").GetComponent<UnityEngine.UI.Image>().enabled).ToArray();
         Xunit.Assert.Equal(new[] { true, true, true, false, false, false }, Medals());
         Xunit.Assert.Equal(new[] { "刘洋4", "陈杰5", "杨静6", "赵磊7", "黄敏8", "周强9" }, Column("Name"));
-        int[] cars = Column("Coin").Select(int.Parse).ToArray();
-        Xunit.Assert.Equal(cars.OrderBy(c => c), cars);
+        // Each row shows its own player's remaining cars.
+        string[] firstPage = { "98", "256", "70", "238", "980", "416" };
+        Xunit.Assert.Equal(firstPage, Column("Coin"));
 
         Tap("Canvas/RankingView/Right");
         Xunit.Assert.Equal(new[] { "7", "8", "9", "10", "11", "12" }, Column("Rank"));
@@ -106,6 +107,7 @@ public class HouseWifeBoardTests : GameTest
         Xunit.Assert.DoesNotContain(true, Medals());
         Tap("Canvas/RankingView/Left");
         Xunit.Assert.Equal(new[] { "1", "2", "3", "4", "5", "6" }, Column("Rank"));
+        Xunit.Assert.Equal(firstPage, Column("Coin"));
 
         // The last page holds ranks 49 and 50 only, and Right stops there.
         for (int page = 0; page < 9; page++)

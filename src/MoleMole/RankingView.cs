@@ -52,6 +52,7 @@ namespace MoleMole
 
             TextAsset content = Resources.Load<TextAsset>("ShareData");
             JsonData data = JsonMapper.ToObject(content.text);
+            tmp.Clear();
             for (int i = Start; i < End; i++)
             {
                 int TempCost = int.Parse(data[i]["剩余押运车"].ToString());
@@ -101,7 +102,7 @@ namespace MoleMole
                         PersonData[i - Start].transform.Find("Level").GetComponent<Text>().text = ("Lv.50");
                         PersonData[i - Start].transform.Find("CoinTitle1").GetComponent<Text>().text = "分红楼*1";
                         PersonData[i - Start].transform.Find("CoinTitle").GetComponent<Text>().text = "累计分红收入:";
-                        PersonData[i - Start].transform.Find("Coin").GetComponent<Text>().text = item.ToString();
+                        PersonData[i - Start].transform.Find("Coin").GetComponent<Text>().text = TempCost.ToString();
 
                     }
                 }

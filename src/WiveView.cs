@@ -112,8 +112,9 @@ public class WiveView : BaseView
             // The drawn number is kept here as a string because it is parsed back below to record
             // the choice.
             item.transform.Find("Spine").GetComponent<SkeletonGraphic>().startingAnimation = wifeIndex.ToString();
-            // Index 5 plays animation "5" on track 4, once and without looping.
-            item.transform.Find("Spine").GetComponent<SkeletonGraphic>().AnimationState.SetAnimation(wifeIndex-1, wifeIndex.ToString(), false);
+            // Index 5 plays animation "5" once and without looping, on track 0 in place of the
+            // previous round's heroine.
+            item.transform.Find("Spine").GetComponent<SkeletonGraphic>().AnimationState.SetAnimation(0, wifeIndex.ToString(), false);
             switch (wifeIndex)
             {
                 case 1:

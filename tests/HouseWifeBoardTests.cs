@@ -56,9 +56,10 @@ public class HouseWifeBoardTests : GameTest
     }
 
     [Fact]
-    public void AWifeCardRevealsThreeHeroinesAndRecordsTheClickedOne()
+    public void AWifeCardRevealsThreeHeroinesAndRecordsTheClickedOneOnEachVisit()
     {
         Open("WiveBtn");
+        UnityEngine.Random.InitState(2);
         Tap("Canvas/WiveView/Wife/Wive2");
         for (int card = 1; card <= 3; card++)
         {
@@ -73,6 +74,16 @@ public class HouseWifeBoardTests : GameTest
         Xunit.Assert.False(Active("Canvas/WiveView/Wife/Wive1"));
         Tap("Canvas/WiveView/Enter");
         Assert(Active("Canvas/MainView") && !Active("Canvas/WiveView"), "back to the main view");
+
+        // A second visit: each card plays only the heroine it draws now, whatever it drew before.
+        UnityEngine.Random.InitState(3);
+        Tap("Canvas/MainView/Buttons/WiveBtn");
+        Tap("Canvas/WiveView/Wife/Wive1");
+        for (int card = 1; card <= 3; card++)
+        {
+            SkeletonGraphic spine = EngineHost.Find("Canvas/WiveView/WifeCotent/Card" + card + "/Spine").GetComponent<SkeletonGraphic>();
+            Xunit.Assert.Equal(new[] { spine.startingAnimation }, Enumerable.Range(0, 16).Select(spine.AnimationState.GetCurrent).Where(e => e != null).Select(e => e.Animation.Name));
+        }
     }
 
     [Fact]

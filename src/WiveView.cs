@@ -49,9 +49,9 @@ public class WiveView : BaseView
         }
         Global.PushOpenSetActive(TextHint.gameObject);
         Global.PopOpenSetActive( Enter.gameObject);
-        // The track index is Level-1 and the animation is "<Level>_1", so Level 3 plays "3_1" on
-        // track 2. Level must be at least 1 so the track is not negative.
-        People.GetComponent<SkeletonGraphic>().AnimationState.SetAnimation(MyConstData.Level-1, (MyConstData.Level).ToString() + "_1", true);
+        // The animation is "<Level>_1", so Level 3 plays "3_1", on track 0 in place of the one a
+        // lower level left there.
+        People.GetComponent<SkeletonGraphic>().AnimationState.SetAnimation(0, (MyConstData.Level).ToString() + "_1", true);
         People.transform.localPosition = new Vector3(266, -638);
         // This is repeated in every lifecycle callback so this view stays drawn above its
         // siblings.

@@ -268,6 +268,7 @@ public class Load : MonoBehaviour {
             PlayerPrefs.SetInt("LoginNumber", MyConstData.LoginNumber);
             PlayerPrefs.SetInt("UserCoin", MyConstData.UserCoin);
             PlayerPrefs.SetInt("Level", MyConstData.Level);
+            PlayerPrefs.Save();
             Debug.Log("退出保存的签到天数" + MyConstData.SignNumberIndex);
            
         }

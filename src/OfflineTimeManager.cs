@@ -32,6 +32,7 @@ public class OfflineTimeManager : MonoBehaviour
         {
             // Also saved on pause, so sending the app to the background records the time.
             PlayerPrefs.SetString("LastTime", System.DateTime.Now.ToBinary().ToString());
+            PlayerPrefs.Save();
         }
     }
     

@@ -119,8 +119,8 @@ public class HouseView : BaseView
     Global.LoadResource(HouseImage,"House/"+btn.name);
     HouseImage.SetNativeSize();
     House.GetComponent<SkeletonGraphic>().AnimationState.SetAnimation(0,"1",false);
-    // The animation track index is Index - 1, so each level plays on its own track.
-    House.transform.Find("People").GetComponent<SkeletonGraphic>().AnimationState.SetAnimation(Index-1,btn.name+"_1",true);
+    // Track 0, as in OnEnter, so the level shown on the next entry takes this one's place.
+    House.transform.Find("People").GetComponent<SkeletonGraphic>().AnimationState.SetAnimation(0,btn.name+"_1",true);
             House.transform.DOLocalMoveY(-180,1.5f).OnComplete(()=>
             {
                 Plank.transform.GetComponent<Image>().DOColor( new Color32(255,255,255,1),1);

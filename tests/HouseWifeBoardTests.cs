@@ -33,7 +33,9 @@ public class HouseWifeBoardTests : GameTest
         Tap(houses + "3");
         EngineHost.RunSeconds(3.2f);
         Xunit.Assert.Equal(new[] { "Lv.3", "茅草屋3号", "300/分钟", "0.6%", "9000", "押运车*3" }, Texts("Canvas/HouseView/Plank/TextCount"));
-        Xunit.Assert.Equal("3_1", EngineHost.Find("Canvas/HouseView/House/People").GetComponent<SkeletonGraphic>().AnimationState.GetCurrent(2).Animation.Name);
+        SkeletonGraphic people = EngineHost.Find("Canvas/HouseView/House/People").GetComponent<SkeletonGraphic>();
+        string[] Playing() => Enumerable.Range(0, 50).Select(people.AnimationState.GetCurrent).Where(e => e != null).Select(e => e.Animation.Name).ToArray();
+        Xunit.Assert.Equal(new[] { "3_1" }, Playing());
         Xunit.Assert.Equal("3", EngineHost.Find("Canvas/HouseView/HouseImage").GetComponent<UnityEngine.UI.Image>().sprite.name);
 
         Tap(houses + "7");
@@ -41,6 +43,14 @@ public class HouseWifeBoardTests : GameTest
         Xunit.Assert.Equal("Lv.3", Texts("Canvas/HouseView/Plank/TextCount")[0]);
         // The locked branch gives the buttons back at once.
         Tap(houses + "5");
+
+        // Coming back shows the player's own level again, not the house clicked before.
+        EngineHost.RunSeconds(3.2f);
+        Tap(houses + "3");
+        EngineHost.RunSeconds(3.2f);
+        Tap("Canvas/HouseView/Top/Return");
+        Tap("Canvas/MainView/Buttons/HouseBtn");
+        Xunit.Assert.Equal(new[] { "5_1" }, Playing());
     }
 
     [Fact]

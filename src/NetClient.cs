@@ -246,45 +246,45 @@ public class NetClient : MonoBehaviour
                         client.Close();
                         try
                         {
-                            //List<ServerInfo> 获得随机服务器
-                            int RandomServer = UnityEngine.Random.Range(0, response.Servers.Count);
-                            //创建Ipv4网络通过tcp作为传输协议的客户端
-                            client = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-                            //用户端尝试与IP地址+端口为connectPort的服务器个处进行连接
-                            client.Connect(response.Servers[RandomServer].Ip, (int)response.Servers[RandomServer].Port);
-                            // This Connect blocks the main thread, because it runs before Blocking is
-                            // set to false.
-                            Debug.Log("连接成功");
-                            //非阻塞模式
-                            client.Blocking = false;
+                        //List<ServerInfo> 获得随机服务器
+                        int RandomServer = UnityEngine.Random.Range(0, response.Servers.Count);
+                        //创建Ipv4网络通过tcp作为传输协议的客户端
+                        client = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                        //用户端尝试与IP地址+端口为connectPort的服务器个处进行连接
+                        client.Connect(response.Servers[RandomServer].Ip, (int)response.Servers[RandomServer].Port);
+                        // This Connect blocks the main thread, because it runs before Blocking is
+                        // set to false.
+                        Debug.Log("连接成功");
+                        //非阻塞模式
+                        client.Blocking = false;
 
-                            //到了上面说明登录验证服务器验证成功
-                            //设置令牌验证——admin的令牌验证
-                            GMAuthC2S gMAuthC2S = new GMAuthC2S();
-                            //令牌的设置
-                            gMAuthC2S.Token = MyConstData.Token;
-                            // The same handler table and receive buffer are reused for the new socket.
-                            Send(1, gMAuthC2S, sc2 =>
+                        //到了上面说明登录验证服务器验证成功
+                        //设置令牌验证——admin的令牌验证
+                        GMAuthC2S gMAuthC2S = new GMAuthC2S();
+                        //令牌的设置
+                        gMAuthC2S.Token = MyConstData.Token;
+                        // The same handler table and receive buffer are reused for the new socket.
+                        Send(1, gMAuthC2S, sc2 =>
+                        {
+                            SignInWithDeviceS2C signInWithDeviceS2C = SignInWithDeviceS2C.Parser.ParseFrom(sc2.data);
+                            Debug.Log(signInWithDeviceS2C.Errcode);
+                            if (signInWithDeviceS2C.Errcode == 0)
                             {
-                                SignInWithDeviceS2C signInWithDeviceS2C = SignInWithDeviceS2C.Parser.ParseFrom(sc2.data);
-                                Debug.Log(signInWithDeviceS2C.Errcode);
-                                if (signInWithDeviceS2C.Errcode == 0)
-                                {
-                                    //跳转到开始界面
-                                    Singleton<ContextManager>.Instance.Push(new MainViewContext());
-                                }
-                                else
-                                {
-                                    Debug.LogError("错误信息 : " + signInWithDeviceS2C.Errmsg);
-                                    // The rejected connection is closed and the login view is shown
-                                    // again, as on a rejected sign-in.
-                                    client.Close();
-                                    Global.GameDebut("登录失败 请重新登录");
-                                    GameObject loading = GameObject.FindGameObjectWithTag("Loading");
-                                    Global.PopOpenSetActive(loading.transform.Find("LoginText").gameObject);
-                                    Global.PushOpenSetActive(loading.transform.Find("LoginView").gameObject);
-                                }
-                            });
+                                //跳转到开始界面
+                                Singleton<ContextManager>.Instance.Push(new MainViewContext());
+                            }
+                            else
+                            {
+                                Debug.LogError("错误信息 : " + signInWithDeviceS2C.Errmsg);
+                                // The rejected connection is closed and the login view is shown
+                                // again, as on a rejected sign-in.
+                                client.Close();
+                                Global.GameDebut("登录失败 请重新登录");
+                                GameObject loading = GameObject.FindGameObjectWithTag("Loading");
+                                Global.PopOpenSetActive(loading.transform.Find("LoginText").gameObject);
+                                Global.PushOpenSetActive(loading.transform.Find("LoginView").gameObject);
+                            }
+                        });
                         }
                         catch (System.Exception ex)
                         {

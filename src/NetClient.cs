@@ -244,6 +244,8 @@ public class NetClient : MonoBehaviour
                         //验证成功返回的数据
                         //验证服务器格式数据
                         client.Close();
+                        try
+                        {
                         //List<ServerInfo> 获得随机服务器
                         int RandomServer = UnityEngine.Random.Range(0, response.Servers.Count);
                         //创建Ipv4网络通过tcp作为传输协议的客户端
@@ -274,8 +276,26 @@ public class NetClient : MonoBehaviour
                             else
                             {
                                 Debug.LogError("错误信息 : " + signInWithDeviceS2C.Errmsg);
+                                // The rejected connection is closed and the login view is shown
+                                // again, as on a rejected sign-in.
+                                client.Close();
+                                Global.GameDebut("登录失败 请重新登录");
+                                GameObject loading = GameObject.FindGameObjectWithTag("Loading");
+                                Global.PopOpenSetActive(loading.transform.Find("LoginText").gameObject);
+                                Global.PushOpenSetActive(loading.transform.Find("LoginView").gameObject);
                             }
                         });
+                        }
+                        catch (System.Exception ex)
+                        {
+                            // A missing or unreachable game server shows the login view again, as
+                            // a rejected sign-in does.
+                            Debug.Log(ex.Message);
+                            Global.GameDebut("登录失败 请重新登录");
+                            GameObject loading = GameObject.FindGameObjectWithTag("Loading");
+                            Global.PopOpenSetActive(loading.transform.Find("LoginText").gameObject);
+                            Global.PushOpenSetActive(loading.transform.Find("LoginView").gameObject);
+                        }
                         #endregion
                     }
                     else

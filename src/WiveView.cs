@@ -49,9 +49,9 @@ public class WiveView : BaseView
         }
         Global.PushOpenSetActive(TextHint.gameObject);
         Global.PopOpenSetActive( Enter.gameObject);
-        // The track index is Level-1 and the animation is "<Level>_1", so Level 3 plays "3_1" on
-        // track 2. Level must be at least 1 so the track is not negative.
-        People.GetComponent<SkeletonGraphic>().AnimationState.SetAnimation(MyConstData.Level-1, (MyConstData.Level).ToString() + "_1", true);
+        // The animation is "<Level>_1", so Level 3 plays "3_1", on track 0 in place of the one a
+        // lower level left there.
+        People.GetComponent<SkeletonGraphic>().AnimationState.SetAnimation(0, (MyConstData.Level).ToString() + "_1", true);
         People.transform.localPosition = new Vector3(266, -638);
         // This is repeated in every lifecycle callback so this view stays drawn above its
         // siblings.
@@ -112,8 +112,9 @@ public class WiveView : BaseView
             // The drawn number is kept here as a string because it is parsed back below to record
             // the choice.
             item.transform.Find("Spine").GetComponent<SkeletonGraphic>().startingAnimation = wifeIndex.ToString();
-            // Index 5 plays animation "5" on track 4, once and without looping.
-            item.transform.Find("Spine").GetComponent<SkeletonGraphic>().AnimationState.SetAnimation(wifeIndex-1, wifeIndex.ToString(), false);
+            // Index 5 plays animation "5" once and without looping, on track 0 in place of the
+            // previous round's heroine.
+            item.transform.Find("Spine").GetComponent<SkeletonGraphic>().AnimationState.SetAnimation(0, wifeIndex.ToString(), false);
             switch (wifeIndex)
             {
                 case 1:

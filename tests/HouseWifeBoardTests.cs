@@ -33,7 +33,9 @@ public class HouseWifeBoardTests : GameTest
         Tap(houses + "3");
         EngineHost.RunSeconds(3.2f);
         Xunit.Assert.Equal(new[] { "Lv.3", "茅草屋3号", "300/分钟", "0.6%", "9000", "押运车*3" }, Texts("Canvas/HouseView/Plank/TextCount"));
-        Xunit.Assert.Equal("3_1", EngineHost.Find("Canvas/HouseView/House/People").GetComponent<SkeletonGraphic>().AnimationState.GetCurrent(2).Animation.Name);
+        SkeletonGraphic people = EngineHost.Find("Canvas/HouseView/House/People").GetComponent<SkeletonGraphic>();
+        string[] Playing() => Enumerable.Range(0, 50).Select(people.AnimationState.GetCurrent).Where(e => e != null).Select(e => e.Animation.Name).ToArray();
+        Xunit.Assert.Equal(new[] { "3_1" }, Playing());
         Xunit.Assert.Equal("3", EngineHost.Find("Canvas/HouseView/HouseImage").GetComponent<UnityEngine.UI.Image>().sprite.name);
 
         Tap(houses + "7");
@@ -41,6 +43,14 @@ public class HouseWifeBoardTests : GameTest
         Xunit.Assert.Equal("Lv.3", Texts("Canvas/HouseView/Plank/TextCount")[0]);
         // The locked branch gives the buttons back at once.
         Tap(houses + "5");
+
+        // Coming back shows the player's own level again, not the house clicked before.
+        EngineHost.RunSeconds(3.2f);
+        Tap(houses + "3");
+        EngineHost.RunSeconds(3.2f);
+        Tap("Canvas/HouseView/Top/Return");
+        Tap("Canvas/MainView/Buttons/HouseBtn");
+        Xunit.Assert.Equal(new[] { "5_1" }, Playing());
     }
 
     [Fact]
@@ -56,9 +66,10 @@ public class HouseWifeBoardTests : GameTest
     }
 
     [Fact]
-    public void AWifeCardRevealsThreeHeroinesAndRecordsTheClickedOne()
+    public void AWifeCardRevealsThreeHeroinesAndRecordsTheClickedOneOnEachVisit()
     {
         Open("WiveBtn");
+        UnityEngine.Random.InitState(2);
         Tap("Canvas/WiveView/Wife/Wive2");
         for (int card = 1; card <= 3; card++)
         {
@@ -73,6 +84,16 @@ public class HouseWifeBoardTests : GameTest
         Xunit.Assert.False(Active("Canvas/WiveView/Wife/Wive1"));
         Tap("Canvas/WiveView/Enter");
         Assert(Active("Canvas/MainView") && !Active("Canvas/WiveView"), "back to the main view");
+
+        // A second visit: each card plays only the heroine it draws now, whatever it drew before.
+        UnityEngine.Random.InitState(3);
+        Tap("Canvas/MainView/Buttons/WiveBtn");
+        Tap("Canvas/WiveView/Wife/Wive1");
+        for (int card = 1; card <= 3; card++)
+        {
+            SkeletonGraphic spine = EngineHost.Find("Canvas/WiveView/WifeCotent/Card" + card + "/Spine").GetComponent<SkeletonGraphic>();
+            Xunit.Assert.Equal(new[] { spine.startingAnimation }, Enumerable.Range(0, 16).Select(spine.AnimationState.GetCurrent).Where(e => e != null).Select(e => e.Animation.Name));
+        }
     }
 
     [Fact]
@@ -88,7 +109,7 @@ public class HouseWifeBoardTests : GameTest
     }
 
     [Fact]
-    public void TheRankingListsSixPlayersByRemainingCarsAndPages()
+    public void TheRankingListsSixPlayersWithTheirRemainingCarsAndPages()
     {
         Open("RankingBtn");
         string rows = "Canvas/RankingView/PersonData/Row";
@@ -97,8 +118,9 @@ public class HouseWifeBoardTests : GameTest
         bool[] Medals() => Enumerable.Range(1, 6).Select(r => Active(rows + r + "/Rank/Image") && EngineHost.Find(rows + r + "/Rank/Image").GetComponent<UnityEngine.UI.Image>().enabled).ToArray();
         Xunit.Assert.Equal(new[] { true, true, true, false, false, false }, Medals());
         Xunit.Assert.Equal(new[] { "刘洋4", "陈杰5", "杨静6", "赵磊7", "黄敏8", "周强9" }, Column("Name"));
-        int[] cars = Column("Coin").Select(int.Parse).ToArray();
-        Xunit.Assert.Equal(cars.OrderBy(c => c), cars);
+        // Each row shows its own player's remaining cars.
+        string[] firstPage = { "98", "256", "70", "238", "980", "416" };
+        Xunit.Assert.Equal(firstPage, Column("Coin"));
 
         Tap("Canvas/RankingView/Right");
         Xunit.Assert.Equal(new[] { "7", "8", "9", "10", "11", "12" }, Column("Rank"));
@@ -106,6 +128,7 @@ public class HouseWifeBoardTests : GameTest
         Xunit.Assert.DoesNotContain(true, Medals());
         Tap("Canvas/RankingView/Left");
         Xunit.Assert.Equal(new[] { "1", "2", "3", "4", "5", "6" }, Column("Rank"));
+        Xunit.Assert.Equal(firstPage, Column("Coin"));
 
         // The last page holds ranks 49 and 50 only, and Right stops there.
         for (int page = 0; page < 9; page++)

@@ -279,10 +279,7 @@ public class NetClient : MonoBehaviour
                                 // The rejected connection is closed and the login view is shown
                                 // again, as on a rejected sign-in.
                                 client.Close();
-                                Global.GameDebut("登录失败 请重新登录");
-                                GameObject loading = GameObject.FindGameObjectWithTag("Loading");
-                                Global.PopOpenSetActive(loading.transform.Find("LoginText").gameObject);
-                                Global.PushOpenSetActive(loading.transform.Find("LoginView").gameObject);
+                                ShowLoginView();
                             }
                         });
                         }
@@ -291,10 +288,7 @@ public class NetClient : MonoBehaviour
                             // A missing or unreachable game server shows the login view again, as
                             // a rejected sign-in does.
                             Debug.Log(ex.Message);
-                            Global.GameDebut("登录失败 请重新登录");
-                            GameObject loading = GameObject.FindGameObjectWithTag("Loading");
-                            Global.PopOpenSetActive(loading.transform.Find("LoginText").gameObject);
-                            Global.PushOpenSetActive(loading.transform.Find("LoginView").gameObject);
+                            ShowLoginView();
                         }
                         #endregion
                     }
@@ -302,11 +296,7 @@ public class NetClient : MonoBehaviour
                     {
                         // On a nonzero error code the login view is shown again so the player can
                         // retry.
-                        Global.GameDebut("登录失败 请重新登录");
-                        GameObject loading = GameObject.FindGameObjectWithTag("Loading");
-                        //登录界面显示
-                        Global.PopOpenSetActive(loading.transform.Find("LoginText").gameObject);
-                        Global.PushOpenSetActive(loading.transform.Find("LoginView").gameObject);
+                        ShowLoginView();
                     }
                 });
 
@@ -318,15 +308,22 @@ public class NetClient : MonoBehaviour
             // This only catches exceptions thrown before Send returns. The response callbacks run
             // later from Update, outside this try.
             Debug.Log(ex.Message);
-            Global.GameDebut("登录失败 请重新登录");
-
-            GameObject loading = GameObject.FindGameObjectWithTag("Loading");
-            //登录界面显示
-            Global.PopOpenSetActive(loading.transform.Find("LoginText").gameObject);
-            Global.PushOpenSetActive(loading.transform.Find("LoginView").gameObject);
+            ShowLoginView();
             // The login view is restored before rethrowing.
             throw;
         }
+    }
+
+    /// <summary>
+    /// A failed login: the toast, then the login view in place of the loading text.
+    /// </summary>
+    private void ShowLoginView()
+    {
+        Global.GameDebut("登录失败 请重新登录");
+        GameObject loading = GameObject.FindGameObjectWithTag("Loading");
+        //登录界面显示
+        Global.PopOpenSetActive(loading.transform.Find("LoginText").gameObject);
+        Global.PushOpenSetActive(loading.transform.Find("LoginView").gameObject);
     }
 
 }

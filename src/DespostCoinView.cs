@@ -158,7 +158,7 @@ public class DespostCoinView : MonoBehaviour
                         break;
 
                     default:
-                        Global.GameDebut("提现已申请");
+                        Global.GameDebut("提现失败");
                         break;
                 }
             }));

@@ -54,6 +54,7 @@ public class NetClient : MonoBehaviour
         {
             //连接失败 - 打印报错信息
             Debug.LogError("连接失败" + ex.Message);
+            client.Close();
             // On failure the seq 0 notify handler is never registered.
             return;
         }

@@ -209,18 +209,14 @@ public class Loading : BaseView
                                 // The rejected connection is closed, so the next login falls back
                                 // as it does without a server.
                                 Client.client.Close();
-                                Global.GameDebut("登录失败 请重新登录");
-                                Global.PopOpenSetActive(LoginText.gameObject);
-                                Global.PushOpenSetActive(LoginBtn.gameObject);
+                                ShowLoginButton();
                             }
                         });
                     }
                     catch (Exception ex)
                     {
                         Debug.Log(ex.Message);
-                        Global.GameDebut("登录失败 请重新登录");
-                        Global.PopOpenSetActive(LoginText.gameObject);
-                        Global.PushOpenSetActive(LoginBtn.gameObject);
+                        ShowLoginButton();
                     }
                 }
                 else
@@ -260,6 +256,16 @@ public class Loading : BaseView
         }
     }
     #endregion
+
+    /// <summary>
+    /// A failed login: the toast, then the login button in place of the loading text.
+    /// </summary>
+    private void ShowLoginButton()
+    {
+        Global.GameDebut("登录失败 请重新登录");
+        Global.PopOpenSetActive(LoginText.gameObject);
+        Global.PushOpenSetActive(LoginBtn.gameObject);
+    }
     // Update is called once per frame
     void Update()
     {

@@ -222,7 +222,7 @@ public class NetClient : MonoBehaviour
                 SignInC2S signInC2S = new SignInC2S();
                 //微信登录(安卓端返回的token信息)
                 signInC2S.WxCode = Callbake;
-                Send(2, signInC2S, s2c =>
+                Send(LoginCMD.CMD_SIGNIN, signInC2S, s2c =>
                 {
                     //将安卓端返回的code经过后台服务器确认——正确时返回一个包含验证信息的定制字节流
                     SignInS2C response = SignInS2C.Parser.ParseFrom(s2c.data);
@@ -265,7 +265,7 @@ public class NetClient : MonoBehaviour
                         //令牌的设置
                         gMAuthC2S.Token = MyConstData.Token;
                         // The same handler table and receive buffer are reused for the new socket.
-                        Send(1, gMAuthC2S, sc2 =>
+                        Send(CMD.CMD_AUTH, gMAuthC2S, sc2 =>
                         {
                             SignInWithDeviceS2C signInWithDeviceS2C = SignInWithDeviceS2C.Parser.ParseFrom(sc2.data);
                             Debug.Log(signInWithDeviceS2C.Errcode);

@@ -82,7 +82,7 @@ public class PlayGameRed : BaseView
         });
 
         AppListC2S listAllDemoHistory = new AppListC2S();
-        Client.Send(11, listAllDemoHistory, (sc2)=> {
+        Client.Send(CMD.CMD_APP_LIST, listAllDemoHistory, (sc2)=> {
             AppListS2C result=AppListS2C.Parser.ParseFrom(sc2.data);
             foreach (AppInfo item in result.List)
             {

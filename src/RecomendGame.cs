@@ -37,7 +37,7 @@ public class RecomendGame : MonoBehaviour
 
         Client = Camera.main.transform.GetComponent<NetClient>();
         AppListC2S info = new AppListC2S();
-        Client.Send(11, info, new System.Action<s2c>(sc2 =>
+        Client.Send(CMD.CMD_APP_LIST, info, new System.Action<s2c>(sc2 =>
         {
             AppListS2C pb = AppListS2C.Parser.ParseFrom(sc2.data);
             Content.GetComponent<GridLayoutGroup>().constraintCount = pb.List.Count;

@@ -247,8 +247,8 @@ public class DrawView : BaseView
 
     private Vector3 calculateDir(float endAngle)
     {
-        float angle = (float)Mathf.Cos((Mathf.PI * (endAngle + 90))/180);
-        float angle2 = (float)Mathf.Sin((Mathf.PI * (endAngle + 90)) / 180);
+        float angle = Mathf.Cos((Mathf.PI * (endAngle + 90))/180);
+        float angle2 = Mathf.Sin((Mathf.PI * (endAngle + 90)) / 180);
         Vector3 dir = new Vector3(angle, angle2, 0);
         return dir;
     }

@@ -51,7 +51,7 @@ public class Loading : BaseView
                 // This increment is in memory only; it persists once Load saves on pause.
                 MyConstData.LoginNumber++;
                 //显示微信登录按钮
-                LoginBtn.onClick.AddListener(new UnityEngine.Events.UnityAction(this.AndroidLogicMethod));
+                LoginBtn.onClick.AddListener(this.AndroidLogicMethod);
             }
             else
             {
@@ -64,7 +64,7 @@ public class Loading : BaseView
         }
         else
         {
-            LoginBtn.onClick.AddListener(new UnityEngine.Events.UnityAction(this.LoginMethod));
+            LoginBtn.onClick.AddListener(this.LoginMethod);
         }
         // The splash is hidden only on Android, because TaskBtnMethod calls into the Android
         // activity.

@@ -30,11 +30,11 @@ public class Rain : MonoBehaviour
             yield return new WaitForSeconds(0.1f);
             if (MyConstData.DrawCoinIndexRed == 0)
             {
-                itemGame = GameObject.Instantiate(Resources.Load<GameObject>("Coin")) as GameObject;
+                itemGame = GameObject.Instantiate(Resources.Load<GameObject>("Coin"));
 
             }
             else {
-                itemGame = GameObject.Instantiate(Resources.Load<GameObject>("DrawRed")) as GameObject;
+                itemGame = GameObject.Instantiate(Resources.Load<GameObject>("DrawRed"));
             }
 
 

@@ -37,14 +37,14 @@ public class RecomendGame : MonoBehaviour
 
         Client = Camera.main.transform.GetComponent<NetClient>();
         AppListC2S info = new AppListC2S();
-        Client.Send(CMD.CMD_APP_LIST, info, new System.Action<s2c>(sc2 =>
+        Client.Send(CMD.CMD_APP_LIST, info, sc2 =>
         {
             AppListS2C pb = AppListS2C.Parser.ParseFrom(sc2.data);
             Content.GetComponent<GridLayoutGroup>().constraintCount = pb.List.Count;
             foreach (var item in pb.List)
             {
                 Debug.Log(item.Image);
-                GameObject obj = GameObject.Instantiate(Resources.Load<GameObject>("Content")) as GameObject;
+                GameObject obj = GameObject.Instantiate(Resources.Load<GameObject>("Content"));
                 obj.transform.SetParent(Content.transform);
                 obj.transform.localScale = Vector3.one;
                 obj.transform.Find("Top/Name").GetComponent<Text>().text = item.Name;
@@ -82,7 +82,7 @@ public class RecomendGame : MonoBehaviour
             }
 
 
-        }));
+        });
     }
     IEnumerator YieldGame(string url, Image progress, Text text, string apkname, System.Action ac)
     {

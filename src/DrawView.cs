@@ -73,8 +73,7 @@ public class DrawView : BaseView
             Global.PopOpenSetActive(Title.gameObject);
             if (MyConstData.RedandCoin == 0)
             {
-                int Number = int.Parse(transform.Find("HintGetCoinView/Get/ContentBG/Count").GetComponent<Text>().text);
-                Global.GetAddCoin(Number);
+                Global.GetAddCoin(int.Parse(transform.Find("HintGetCoinView/Get/ContentBG/Count").GetComponent<Text>().text));
             }
             else
             {
@@ -222,8 +221,7 @@ public class DrawView : BaseView
             }
             else
             {
-                string DrawNumber = Number.ToString().Substring(0, 4);
-                MyConstData.DrawRedAward = float.Parse(DrawNumber);
+                MyConstData.DrawRedAward = float.Parse(Number.ToString().Substring(0, 4));
                 //当前抽奖现金数量
                 MyConstData.AndroidAwardNumberMoney = 12;
                 Global.Instance.StartAwardStream(MyConstData.DrawRedAward.ToString(), 2, true, 2);

@@ -94,8 +94,7 @@ public class HintGetView : MonoBehaviour
             {
                 // Payment is parsed from the label text, so the label must hold a plain number; a
                 // parse failure lands in the catch below, which closes the popup and rethrows.
-                int GainData = int.Parse(GainCoin.text);
-                Global.GetAddCoin(GainData);
+                Global.GetAddCoin(int.Parse(GainCoin.text));
                 Global.PopOpenSetActive(transform.gameObject);
             }
             else
@@ -172,8 +171,7 @@ public class HintGetView : MonoBehaviour
             MyConstData.MainVideoAward = false;
              if (MyConstData.RedandCoin==0)
             {
-                int GainData = int.Parse(GainCoin.text);
-                Global.GetAddCoin(GainData*2);
+                Global.GetAddCoin(int.Parse(GainCoin.text)*2);
                 Global.PopOpenSetActive(transform.gameObject);
             }
             else

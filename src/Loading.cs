@@ -40,8 +40,7 @@ public class Loading : BaseView
     void Start()
     {
         // LoginNumber starts at 0, so only the first Android launch waits for the login button.
-        int LoginNumber = PlayerPrefs.GetInt("LoginNumber");
-        MyConstData.LoginNumber = LoginNumber;
+        MyConstData.LoginNumber = PlayerPrefs.GetInt("LoginNumber");
         Client = Camera.main.transform.GetComponent<NetClient>();
         
         if (Application.platform==RuntimePlatform.Android)

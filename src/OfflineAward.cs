@@ -24,8 +24,7 @@ public class OfflineAward : MonoBehaviour
     /// </summary>
     public void ShouxiaRedMethod()
     {
-        int AddourCoinCount = int.Parse(CoinText.text);
-        Global.GetAddCoin(AddourCoinCount);
+        Global.GetAddCoin(int.Parse(CoinText.text));
         Global.PopOpenSetActive(this.gameObject);
     }
 

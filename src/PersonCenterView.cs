@@ -171,9 +171,8 @@ public class PersonCenterView : BaseView
 
         if (UpgrdRed.image.sprite.name == "Enter")
         {
-            int Money = UnityEngine.Random.Range(15000, 25000);
             MyConstData.RedandCoin = 0;
-            MyConstData.TaskShakeCoin = Money;
+            MyConstData.TaskShakeCoin = UnityEngine.Random.Range(15000, 25000);
             MyConstData.AndroidAwardNumberMoney = 8;
             Global.Instance.StartAwardStream(MyConstData.TaskShakeCoin.ToString(), 1, true, 2);
             Global.LoadResource(UpgrdRed, "Load/已领取");
@@ -187,8 +186,7 @@ public class PersonCenterView : BaseView
     {
         if (ShareRed.image.sprite.name == "Enter")
         {
-            int Money = UnityEngine.Random.Range(15000, 25000);
-            MyConstData.TaskShakeCoin = Money;
+            MyConstData.TaskShakeCoin = UnityEngine.Random.Range(15000, 25000);
             MyConstData.RedandCoin = 0;
             MyConstData.AndroidAwardNumberMoney = 9;
             Global.Instance.StartAwardStream(MyConstData.TaskShakeCoin.ToString(), 1, true, 2);
@@ -205,9 +203,8 @@ public class PersonCenterView : BaseView
     {
         if (RealName.image.sprite.name == "Enter")
         {
-            int Money = UnityEngine.Random.Range(15000, 25000);
             MyConstData.RedandCoin = 0;
-            MyConstData.TaskShakeCoin = Money;
+            MyConstData.TaskShakeCoin = UnityEngine.Random.Range(15000, 25000);
             MyConstData.AndroidAwardNumberMoney = 10;
             Global.Instance.StartAwardStream(MyConstData.TaskShakeCoin.ToString(), 1, true, 2);
             Global.LoadResource(RealName, "Load/已领取");

@@ -59,8 +59,7 @@ public class PersonHint : MonoBehaviour
     {
         MyConstData.RedandCoin = 0;
         Global.GameRain();
-        int CommmonCoin = int.Parse(Coin.text);
-        Global.GetAddCoin(CommmonCoin);
+        Global.GetAddCoin(int.Parse(Coin.text));
         Global.PopOpenSetActive(transform.gameObject);
     }
 
@@ -70,9 +69,7 @@ public class PersonHint : MonoBehaviour
         MyConstData.WatchVideo = 9;
         Global.Instance.ShowAd(32);
         StartCoroutine(Global.TimeSeconds(0.5f, () => { 
-            int Getcoin = int.Parse(Coin.text);
-            int Armor = Getcoin * 2;
-            Global.GetAddCoin(Armor);
+            Global.GetAddCoin(int.Parse(Coin.text) * 2);
             Global.PopOpenSetActive(transform.gameObject);
             Global.GameRain();
         })); 

@@ -81,8 +81,7 @@ public class PlayGameRed : BaseView
             Singleton<ContextManager>.Instance.Pop();
         });
 
-        AppListC2S listAllDemoHistory = new AppListC2S();
-        Client.Send(CMD.CMD_APP_LIST, listAllDemoHistory, (sc2)=> {
+        Client.Send(CMD.CMD_APP_LIST, new AppListC2S(), (sc2)=> {
             AppListS2C result=AppListS2C.Parser.ParseFrom(sc2.data);
             foreach (AppInfo item in result.List)
             {

@@ -72,8 +72,7 @@ public class PlayStayView : MonoBehaviour
         Global.PopOpenSetActive(transform.Find("Get").gameObject);
         Global.PushOpenSetActive(transform.Find("GetRed").gameObject);
         Global.PopOpenSetActive(transform.gameObject); 
-        float Dnumber = float.Parse(Coin.text, System.Globalization.CultureInfo.InvariantCulture);
-        Global.GetRmb(Dnumber);
+        Global.GetRmb(float.Parse(Coin.text, System.Globalization.CultureInfo.InvariantCulture));
         Debug.Log(MyConstData.Rmb);
     }
 

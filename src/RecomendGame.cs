@@ -36,8 +36,7 @@ public class RecomendGame : MonoBehaviour
         });
 
         Client = Camera.main.transform.GetComponent<NetClient>();
-        AppListC2S info = new AppListC2S();
-        Client.Send(CMD.CMD_APP_LIST, info, sc2 =>
+        Client.Send(CMD.CMD_APP_LIST, new AppListC2S(), sc2 =>
         {
             AppListS2C pb = AppListS2C.Parser.ParseFrom(sc2.data);
             Content.GetComponent<GridLayoutGroup>().constraintCount = pb.List.Count;

@@ -27,8 +27,7 @@ public class Red : MonoBehaviour
         timer = 0;
         if (MyConstData.RedRainAddCoin != 0)
         {
-            float TempCoin = MyConstData.RedRainAddCoin / 10;
-            Coin.text = TempCoin.ToString(System.Globalization.CultureInfo.InvariantCulture);
+            Coin.text = (MyConstData.RedRainAddCoin / 10).ToString(System.Globalization.CultureInfo.InvariantCulture);
         }
         else
         {

@@ -18,16 +18,14 @@ public class SignGetCoin : MonoBehaviour
         Global.Instance.ShowAdMethod(-1);
         this.GetBtn.onClick.AddListener(GetBtnMethod);
         // SignText has to hold an integer or Start throws; for example 5 shows 15.
-        int CoinTextIndex = int.Parse(SignText.text);
-        this.CoinText.text =(CoinTextIndex*3).ToString();
+        this.CoinText.text =(int.Parse(SignText.text)*3).ToString();
     }
 
     public void GetBtnMethod()
     {
         Global.Instance.ShowAdDisMethod();
         // The payout is parsed back from the displayed text, so CoinText has to stay numeric.
-        int CoinTextIndex = int.Parse(CoinText.text);
-        Global.GetAddCoin(CoinTextIndex);
+        Global.GetAddCoin(int.Parse(CoinText.text));
         Global.PopOpenSetActive(transform.gameObject);
         Singleton<ContextManager>.Instance.Pop();
         Singleton<ContextManager>.Instance.Push(new MainViewContext());

@@ -79,8 +79,7 @@ public class SignHint : MonoBehaviour
             Global.Instance.ShowAdDisMethod();
          
         }
-        int CoinTextIndex = int.Parse(GainCoin.text);
-        Global.GetAddCoin(CoinTextIndex);
+        Global.GetAddCoin(int.Parse(GainCoin.text));
         Global.PopOpenSetActive(transform.gameObject);
         Singleton<ContextManager>.Instance.Pop();
         Singleton<ContextManager>.Instance.Push(new MainViewContext());
@@ -125,8 +124,7 @@ public class SignHint : MonoBehaviour
         // it pays only once.
         if (MyConstData.SignVideoAward)
         {
-            int CoinTextIndex = int.Parse(GainCoin.text);
-            Global.GetAddCoin(CoinTextIndex);
+            Global.GetAddCoin(int.Parse(GainCoin.text));
             Global.PopOpenSetActive(transform.gameObject);
             Singleton<ContextManager>.Instance.Pop();
             Singleton<ContextManager>.Instance.Push(new MainViewContext());

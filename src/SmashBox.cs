@@ -41,8 +41,7 @@ public class SmashBox : MonoBehaviour
                 Global.PopOpenSetActive(transform.gameObject);
                 Slider.fillAmount = 0f;
                 // The int overload excludes its upper bound, so coins fall in 100000..249999.
-                int count = UnityEngine.Random.Range(100000, 250000);
-                MyConstData.TaskShakeCoin = count;
+                MyConstData.TaskShakeCoin = UnityEngine.Random.Range(100000, 250000);
 
                 MyConstData.AndroidAwardNumberMoney = 14;
                 Global.Instance.StartAwardStream(MyConstData.TaskShakeCoin.ToString(), 1, true, 2);
@@ -54,8 +53,7 @@ public class SmashBox : MonoBehaviour
                 Slider.fillAmount = 0f;
                 // Keeps the first four characters, so 3.2718 becomes 3.27. The printed value needs
                 // at least four characters.
-                string index = RmbNumer.ToString().Substring(0, 4);
-                MyConstData.DrawRedAward = float.Parse(index);
+                MyConstData.DrawRedAward = float.Parse(RmbNumer.ToString().Substring(0, 4));
                 
                 MyConstData.AndroidAwardNumberMoney = 15;
                 Global.Instance.StartAwardStream(MyConstData.DrawRedAward.ToString(), 2, true, 2);

@@ -333,18 +333,18 @@ public class CameraLoad : MonoBehaviour {
         UnityEngine.Debug.Log("登录返回的数据" + Callback);
 
         MoleMole.Singleton<MoleMole.ContextManager>.Instance.Push(new MainViewContext());
-        JsonData JSON_changefriend = JsonMapper.ToObject(Callback);
-        string userid = JSON_changefriend["user"]["id"].ToString();
+        JsonData data = JsonMapper.ToObject(Callback);
+        string userid = data["user"]["id"].ToString();
         MyConstData.UserId = int.Parse(userid);
         MyConstData.Notice = int.Parse(userid);
-        MyConstData.UserName = JSON_changefriend["user"]["name"].ToString();
-        string user_available = JSON_changefriend["user"]["accountBalance"].ToString();
-        string DayTime = JSON_changefriend["loginTime"].ToString().Split(' ')[0];
+        MyConstData.UserName = data["user"]["name"].ToString();
+        string user_available = data["user"]["accountBalance"].ToString();
+        string DayTime = data["loginTime"].ToString().Split(' ')[0];
         string TimeYear = DayTime.Split('-')[0];
         string TimeMonth = DayTime.Split('-')[1];
         string TimeDay = DayTime.Split('-')[2];
         MyConstData.ServerTime = TimeYear + "/" + TimeMonth + "/" + TimeDay;
-        string CurrentHour = JSON_changefriend["loginTime"].ToString().Split(' ')[1];
+        string CurrentHour = data["loginTime"].ToString().Split(' ')[1];
         MyConstData.CurrentHour = CurrentHour.Split(':')[0];
         MyConstData.Rmb = float.Parse(user_available);
         MyConstData.RmbStr = MyConstData.Rmb.ToString();
@@ -376,8 +376,8 @@ public class CameraLoad : MonoBehaviour {
     public void cookieCallback(string callback)
     {
         UnityEngine.Debug.Log(callback);
-        MyConstData.Cookine = callback;
-        UnityEngine.Debug.Log("Cookie" + MyConstData.Cookine);
+        MyConstData.Cookie = callback;
+        UnityEngine.Debug.Log("Cookie" + MyConstData.Cookie);
     }
 
     static Action<string, string> lr;

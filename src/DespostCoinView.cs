@@ -10,11 +10,11 @@ public class DespostCoinView : MonoBehaviour
     public Button DesipostBtn;
     public Button DespoitSignBtn;
     public Image[] Content;
-    private float DespostRmbStr;
+    private float DespostRmb;
 
     private void Start()
     {
-        DespostRmbStr = float.Parse(MyConstData.RmbStr);
+        DespostRmb = float.Parse(MyConstData.RmbStr);
         Client = Camera.main.transform.GetComponent<NetClient>();
         DespoitSignBtn.onClick.AddListener(SignMethod);
         DesipostBtn.onClick.AddListener(DespostMethod);
@@ -214,7 +214,7 @@ public class DespostCoinView : MonoBehaviour
         }
         if (Content[4].GetComponent<Image>().sprite.name == "选中框")
         {
-            if (DespostRmbStr <= 100)
+            if (DespostRmb <= 100)
             {
                 Global.GameDebut("金钱不足");
             }
@@ -227,7 +227,7 @@ public class DespostCoinView : MonoBehaviour
         }
         if (Content[5].GetComponent<Image>().sprite.name == "选中框")
         {
-            if (DespostRmbStr <= 200)
+            if (DespostRmb <= 200)
             {
                 Global.GameDebut("金钱不足");
             }
@@ -239,7 +239,7 @@ public class DespostCoinView : MonoBehaviour
         
         if (Content[6].GetComponent<Image>().sprite.name == "选中框")
         {
-            if (DespostRmbStr <= 500)
+            if (DespostRmb <= 500)
             {
                 Global.GameDebut("金钱不足");
             }

@@ -14,7 +14,7 @@ public class DrawViewContext : BaseContext
 public class DrawView : BaseView
 {
     //获得总的随机红包金额
-    private float FlostNumber;
+    private float RedNumber;
     private int AwardNumber;
     private int AwardIndex;  
     public Vector3 targetDir;  
@@ -266,14 +266,14 @@ public class DrawView : BaseView
                 MyConstData.DrawCoinIndexRed = 1;
                 if (MyConstData.Draw10Times == 1)
                 {
-                    FlostNumber = Random.Range(5f, 25);
+                    RedNumber = Random.Range(5f, 25);
                     MyConstData.Draw10Times = 0;
                 }
                 else
                 {
-                    FlostNumber = Random.Range(0.5f, 2.5f);
+                    RedNumber = Random.Range(0.5f, 2.5f);
                 }
-                GetAwardMethod(0, FlostNumber);
+                GetAwardMethod(0, RedNumber);
                 break;
             case 1:
                 MyConstData.RedandCoin = 0;
@@ -295,14 +295,14 @@ public class DrawView : BaseView
                 MyConstData.DrawCoinIndexRed = 1;
                 if (MyConstData.Draw10Times == 1)
                 {
-                    FlostNumber = Random.Range(25f, 45f);
+                    RedNumber = Random.Range(25f, 45f);
                     MyConstData.Draw10Times = 0;
                 }
                 else
                 {
-                    FlostNumber = Random.Range(2.5f, 4.5f);
+                    RedNumber = Random.Range(2.5f, 4.5f);
                 }
-                GetAwardMethod(0, FlostNumber);
+                GetAwardMethod(0, RedNumber);
                 break;
             case 3:
                 MyConstData.Draw10Times = 1;

@@ -94,11 +94,11 @@ public class HouseView : BaseView
         // Relies on each button's GameObject name being its numeric level, which also picks the
         // house image and animation name.
         int Index = int.Parse(btn.name);
-        string OnlickLevelParticle = btn.transform.Find("Text/Level").GetComponent<Text>().text;
-        string [] OnlickLevelParities = OnlickLevelParticle.Split('.');
+        string OnclickLevelText = btn.transform.Find("Text/Level").GetComponent<Text>().text;
+        string [] OnclickLevelParts = OnclickLevelText.Split('.');
         // The level label must contain a '.' followed by an integer, e.g. "Lv.3" gives 3;
         // otherwise indexing or parsing throws and the buttons stay disabled.
-        int OnclickLevel = int.Parse(OnlickLevelParities[1]);
+        int OnclickLevel = int.Parse(OnclickLevelParts[1]);
         if (!btn.transform.Find("Mask").gameObject.activeSelf)
         {
             for (int i =0;i<HouseContent.childCount ;i++)

@@ -168,16 +168,16 @@ public class Loading : BaseView
             pb.Referer = "2";
             Client.Send(LoginCMD.CMD_SIGNIN_WITH_DEVICE, pb, (s2c s2c) =>
             {
-                SignInWithDeviceS2C s2c2 = SignInWithDeviceS2C.Parser.ParseFrom(s2c.data);
-                if (s2c2.Errcode == 0)
+                SignInWithDeviceS2C response = SignInWithDeviceS2C.Parser.ParseFrom(s2c.data);
+                if (response.Errcode == 0)
                 {
                     Debug.Log("登录成功");
-                    Debug.Log("token : " + (string.IsNullOrEmpty(s2c2.Token) ? "empty" : "***"));
-                    Debug.Log("userid : " + s2c2.Userid);
-                    Debug.Log("username : " + s2c2.Username);
-                    MyConstData.UserId = (int)s2c2.Userid;
-                    MyConstData.UserName = s2c2.Username;
-                    MyConstData.Token = s2c2.Token;
+                    Debug.Log("token : " + (string.IsNullOrEmpty(response.Token) ? "empty" : "***"));
+                    Debug.Log("userid : " + response.Userid);
+                    Debug.Log("username : " + response.Username);
+                    MyConstData.UserId = (int)response.Userid;
+                    MyConstData.UserName = response.Username;
+                    MyConstData.Token = response.Token;
                     // The account-server socket is closed; the rest of the session runs over a
                     // game server chosen from the reply.
                     Client.client.Close();
@@ -186,9 +186,9 @@ public class Loading : BaseView
                         // The upper bound is exclusive, so this picks any index. An empty server
                         // list makes the indexing throw, which the catch below logs before it
                         // shows the login button again.
-                        int rd = UnityEngine.Random.Range(0, s2c2.Servers.Count);
+                        int rd = UnityEngine.Random.Range(0, response.Servers.Count);
                         Client.client = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-                        Client.client.Connect(s2c2.Servers[rd].Ip, (int)s2c2.Servers[rd].Port);
+                        Client.client.Connect(response.Servers[rd].Ip, (int)response.Servers[rd].Port);
                         Debug.Log("连接成功");
                         // The socket is switched to non-blocking only after the connect, so
                         // Connect itself still blocks.
@@ -197,14 +197,14 @@ public class Loading : BaseView
                         gm.Token = MyConstData.Token;
                         Client.Send(CMD.CMD_AUTH, gm, (s2c_) =>
                         {
-                            SignInWithDeviceS2C s2cg = SignInWithDeviceS2C.Parser.ParseFrom(s2c_.data);
-                            if (s2cg.Errcode == 0)
+                            SignInWithDeviceS2C authResponse = SignInWithDeviceS2C.Parser.ParseFrom(s2c_.data);
+                            if (authResponse.Errcode == 0)
                             {
                                 Singleton<ContextManager>.Instance.Push(new MainViewContext());
                             }
                             else
                             {
-                                Debug.LogError("错误信息 : " + s2cg.Errmsg);
+                                Debug.LogError("错误信息 : " + authResponse.Errmsg);
                                 // The rejected connection is closed, so the next login falls back
                                 // as it does without a server.
                                 Client.client.Close();

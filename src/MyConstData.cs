@@ -9,7 +9,7 @@ public static class MyConstData
     //消息编号
     public static ushort Seq;
     public static string Token;
-    public static string Cookine;
+    public static string Cookie;
     public static bool IsAndroidDebug;
     public static int LoginNumber;
 

@@ -209,19 +209,19 @@ public class NetClient : MonoBehaviour
     /// with cmd 2. On success it drops the login socket, connects to a random listed server and
     /// authenticates there with cmd 1 and the token.
     /// </summary>
-    public void codeCallback(string Callbake)
+    public void codeCallback(string code)
     {
         //获得安卓端代码
         Debug.Log("Android callback");
         try
         {
             //判断安卓端传来的字符串是否为空
-            if (!string.IsNullOrEmpty(Callbake))
+            if (!string.IsNullOrEmpty(code))
             {
                 //admin登录验证
                 SignInC2S signInC2S = new SignInC2S();
                 //微信登录(安卓端返回的token信息)
-                signInC2S.WxCode = Callbake;
+                signInC2S.WxCode = code;
                 Send(LoginCMD.CMD_SIGNIN, signInC2S, s2c =>
                 {
                     //将安卓端返回的code经过后台服务器确认——正确时返回一个包含验证信息的定制字节流

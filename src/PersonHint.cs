@@ -31,8 +31,8 @@ public class PersonHint : MonoBehaviour
         {
             if (Application.platform == RuntimePlatform.Android)
             {
-                int Sillu = UnityEngine.Random.Range(1, 101);
-                if (Sillu > 1 && Sillu < 21)
+                int ChapinNumber = UnityEngine.Random.Range(1, 101);
+                if (ChapinNumber > 1 && ChapinNumber < 21)
                 {
                     Global.Instance.ShowAdChaping(-1);
                 }

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 public class Red : MonoBehaviour
 {
     float timer;
-    bool IsRotatd;
+    bool IsRotated;
     public Text CountTitle;
     public Text Coin;
     public Button GetRed;
@@ -56,7 +56,7 @@ public class Red : MonoBehaviour
     {
         MyConstData.GrandGetRedNumber++;
         timer = 0;
-        IsRotatd = true;
+        IsRotated = true;
     }
     public void FurlMethod()
     {
@@ -100,7 +100,7 @@ public class Red : MonoBehaviour
     void Update()
     {
         timer += Time.deltaTime;
-        if (IsRotatd)
+        if (IsRotated)
         {
             transform.Find("Red/Get").transform.Rotate(Vector3.up * 5);
             if (timer >= 2.6f)
@@ -109,7 +109,7 @@ public class Red : MonoBehaviour
                 Global.PopOpenSetActive(transform.Find("Red").gameObject);
                 Global.PushOpenSetActive(transform.Find("Get").gameObject);
                 timer = 0;
-                IsRotatd = false;
+                IsRotated = false;
             }
         }
     }

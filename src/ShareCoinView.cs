@@ -22,7 +22,7 @@ public class ShareCoinViewContext : BaseContext
 public class ShareCoinView : BaseView
 {
     public RectTransform Content;
-    int ResultIndex = 0;
+    int EntryHour = 0;
     public Text YestEarning;
     public Text HostoryEarn;
     public Text YestEaringRigbo;
@@ -100,15 +100,15 @@ public class ShareCoinView : BaseView
                 // e.g. "2000-01-01 13:05" gives 13; shorter ones as "13:05", split on ':'.
                 if (obj[i]["时间"].ToString().Length > 9)
                 {
-                    ResultIndex = int.Parse(obj[i]["时间"].ToString().Substring(11, 2));
+                    EntryHour = int.Parse(obj[i]["时间"].ToString().Substring(11, 2));
                 }
                 else
                 {
-                    ResultIndex = int.Parse(obj[i]["时间"].ToString().Split(':')[0]);
+                    EntryHour = int.Parse(obj[i]["时间"].ToString().Split(':')[0]);
                 }
-                int CurrentSlideTimeIndex = int.Parse(MyConstData.CurrentHour);
+                int CurrentHour = int.Parse(MyConstData.CurrentHour);
                 // Strictly later, so an entry at hour 13 first shows at hour 14.
-                if (CurrentSlideTimeIndex > ResultIndex)
+                if (CurrentHour > EntryHour)
                 {
                     // Totals are rewritten by every shown entry, so the last one shown decides
                     // them.

@@ -26,13 +26,13 @@ public class SignView :BaseView
     {
         // Hides the Spine highlight on every day whose "BG" claimed mark is not showing, so it
         // stays only on days that are already claimed.
-        foreach (var index in SignContentIndex)
+        foreach (var item in SignContentIndex)
         {
-            if (index.transform.Find("BG").gameObject.activeSelf)
+            if (item.transform.Find("BG").gameObject.activeSelf)
             {
                 continue;
             }
-            Global.PopOpenSetActive(index.transform.Find("Spine").gameObject);
+            Global.PopOpenSetActive(item.transform.Find("Spine").gameObject);
         }
         // Label for the reward of the next claim. Index 0 means day one has not been claimed yet.
         switch (MyConstData.SignNumberIndex)
@@ -164,13 +164,13 @@ public class SignView :BaseView
 
         if (MyConstData.SignNumberIndex == MyConstData.PlayGameIndexNumber)
         {
-            foreach (var index in SignContentIndex)
+            foreach (var item in SignContentIndex)
             {
-                if (index.transform.Find("BG").gameObject.activeSelf)
+                if (item.transform.Find("BG").gameObject.activeSelf)
                 {
                     continue;
                 }
-                Global.PopOpenSetActive(index.transform.Find("Spine").gameObject);
+                Global.PopOpenSetActive(item.transform.Find("Spine").gameObject);
 
             }
 

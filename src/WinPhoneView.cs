@@ -36,7 +36,7 @@ public class WinPhoneView : BaseView
     int AwardNumber;
     public Image AwardIcon;
     public Text AwardText;
-    int DrawNumer;
+    int DrawRoll;
     int Count;
     float timerEnter;
     float timer;
@@ -215,7 +215,7 @@ public class WinPhoneView : BaseView
             MyConstData.WatchVideo = 3;
             Global.Instance.ShowAd(23);
             Global.Instance.BuyEventLoad(23, "-1");
-            DrawNumer = UnityEngine.Random.Range(1, 101);
+            DrawRoll = UnityEngine.Random.Range(1, 101);
        
         }
         else
@@ -287,41 +287,41 @@ public class WinPhoneView : BaseView
                 {
                     // The roll picks a prize slot. GetDrawAwardNumber fires only when Count equals
                     // that slot, so the spin keeps going until the highlight reaches it.
-                    if (DrawNumer > 0 && DrawNumer <= 2)
+                    if (DrawRoll > 0 && DrawRoll <= 2)
                     {
                         GetDrawAwardNumber(-1, "Load/手机", "手机", 0);
                     }
 
-                    if (DrawNumer > 7 && DrawNumer <= 17)
+                    if (DrawRoll > 7 && DrawRoll <= 17)
                     {
                         int amount = UnityEngine.Random.Range(0, 100);
                         GetDrawAwardNumber(0, "Load/中量元宝", "大量金币", amount);
                     }
 
 
-                    if (DrawNumer > 2 && DrawNumer <= 10)
+                    if (DrawRoll > 2 && DrawRoll <= 10)
                     {
                         GetDrawAwardNumber(1, "Load/手机", "手机碎片*5", 5);
                     }
-                    if (DrawNumer > 10 && DrawNumer <= 20)
+                    if (DrawRoll > 10 && DrawRoll <= 20)
                     {
                         GetDrawAwardNumber(2, "Load/红包", "红包碎片*5", 5);
                     }
 
-                    if (DrawNumer > 20 && DrawNumer <= 42)
+                    if (DrawRoll > 20 && DrawRoll <= 42)
                     {
                         GetDrawAwardNumber(3, "Load/手机", "手机碎片*1", 1);
                     }
-                    if (DrawNumer > 42 && DrawNumer <= 46)
+                    if (DrawRoll > 42 && DrawRoll <= 46)
                     {
                         GetDrawAwardNumber(4, "Load/红包", "红包碎片*8", 8);
                     }
 
-                    if (DrawNumer > 46 && DrawNumer <= 81)
+                    if (DrawRoll > 46 && DrawRoll <= 81)
                     {
                         GetDrawAwardNumber(5, "Load/手机", "手机碎片*2", 2);
                     }
-                    if (DrawNumer > 81 && DrawNumer <= 101)
+                    if (DrawRoll > 81 && DrawRoll <= 101)
                     {
                         GetDrawAwardNumber(6, "Load/红包", "红包碎片*3", 3);
                     }

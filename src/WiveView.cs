@@ -93,7 +93,7 @@ public class WiveView : BaseView
         {
         // This is read before any toggling, because the clicked button's name decides which card's
         // heroine is recorded.
-        GameObject currentself = EventSystem.current.currentSelectedGameObject;
+        GameObject btn = EventSystem.current.currentSelectedGameObject;
         foreach (var item in Wife)
         {
             Global.PopOpenSetActive(item.gameObject);
@@ -172,20 +172,20 @@ public class WiveView : BaseView
 
         // Only buttons named Wive1 to Wive3 record a choice. Card n maps to WifeCotent[n-1] and to
         // a fixed People position beside it.
-        if (currentself.name == "Wive1")
+        if (btn.name == "Wive1")
         {
 
             MyConstData.WifeNumberIndex = int.Parse( WifeCotent[0].transform.Find("Spine").GetComponent<SkeletonGraphic>().startingAnimation);
             Global.PushOpenSetActive(WifeCotent[0].transform.Find("Flower").gameObject);
             People.transform.localPosition = new Vector3(120, 55);
         }
-        if (currentself.name == "Wive2")
+        if (btn.name == "Wive2")
         {
             MyConstData.WifeNumberIndex =int.Parse( WifeCotent[1].transform.Find("Spine").GetComponent<SkeletonGraphic>().startingAnimation);
             Global.PushOpenSetActive(WifeCotent[1].transform.Find("Flower").gameObject);
             People.transform.localPosition = new Vector3(120, -246);
         }
-        if (currentself.name == "Wive3")
+        if (btn.name == "Wive3")
         {
            
             MyConstData.WifeNumberIndex = int.Parse( WifeCotent[2].transform.Find("Spine").GetComponent<SkeletonGraphic>().startingAnimation);

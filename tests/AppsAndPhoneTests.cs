@@ -203,7 +203,7 @@ public class AppsAndPhoneTests : GameTest
     {
         StartGame(android: true);
         EngineHost.Send("Main Camera", "cookieCallback", "sid=42");
-        Xunit.Assert.Equal("sid=42", MyConstData.Cookine);
+        Xunit.Assert.Equal("sid=42", MyConstData.Cookie);
         EngineHost.Send("Main Camera", "isDebugCallback", "false");
         Xunit.Assert.False(MyConstData.IsAndroidDebug);
         EngineHost.Send("Main Camera", "isDebugCallback", "true");

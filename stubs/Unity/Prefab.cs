@@ -1,4 +1,4 @@
-// Stand-in for Unity's prefab assets: parses the plain-text .prefab format (DESIGN.md), builds copies, binds fields, instantiates.
+// Stand-in for Unity's prefab assets: parses the plain-text .prefab format, builds copies, binds fields, instantiates.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -29,7 +29,14 @@ public class Global
     public static void PopOpenSetActive(GameObject obj)
     {
         obj.SetActive(false);
-        if (AwardScreen != null && obj.GetComponent<HintGetView>() != null)
+    }
+
+    /// <summary>
+    /// The reward popup has closed: the screen that was in front when it opened is in front again.
+    /// </summary>
+    public static void AwardClosed()
+    {
+        if (AwardScreen != null)
         {
             AwardScreen.SetAsLastSibling();
             AwardScreen = null;

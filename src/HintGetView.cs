@@ -150,6 +150,7 @@ public class HintGetView : MonoBehaviour
         // RedandCoin is cleared on every close, so each opening must set it again before enabling
         // the popup.
         MyConstData.RedandCoin = 0;
+        Global.AwardClosed();
     }
     private void Update()
     {
